@@ -174,8 +174,8 @@ namespace SYREDOR.Devices
         }
         
         /// <summary>
-        /// Display form of an arc-sensor build: the discrete count less 8, tagged "(O3)". Example:
-        /// "T8N4D32R35" gives "T8N4D24(O3)R35". Needs both 'D' and 'R' in Plant, with 'D' before
+        /// Display form of an arc-sensor build: the discrete count less 8, tagged "(ОЗ)". Example:
+        /// "T8N4D32R35" gives "T8N4D24(ОЗ)R35". Needs both 'D' and 'R' in Plant, with 'D' before
         /// 'R'; otherwise Substring or int.Parse throws.
         /// </summary>
         private string GetArcSensorPsevdoPlant()
@@ -184,15 +184,13 @@ namespace SYREDOR.Devices
             int indexRele = this.Plant.IndexOf('R');
             int kolDiskretOld = int.Parse(this.Plant.Substring(indexDiskret+1, indexRele - indexDiskret - 1));
             kolDiskretOld = kolDiskretOld - 8;
-            string numDiscrete = "D" + kolDiskretOld.ToString() + "(O3)";
+            string numDiscrete = "D" + kolDiskretOld.ToString() + "(ОЗ)";
             string result = String.Concat(this.Plant.Substring(0, indexDiskret), numDiscrete, this.Plant.Substring(indexRele, this.Plant.Length - indexRele));
             return result;
         }
         /// <summary>
         /// Inverse of GetArcSensorPsevdoPlant: strips the "(ОЗ)" suffix and adds 8 discrete inputs
-        /// back. Example: "T8N4D24(ОЗ)R35" gives "T8N4D32R35". The suffix stripped here is written
-        /// in Cyrillic letters while GetArcSensorPsevdoPlant appends "(O3)" in Latin ones, so only
-        /// a code carrying the Cyrillic form loses it before parsing.
+        /// back. Example: "T8N4D24(ОЗ)R35" gives "T8N4D32R35".
         /// </summary>
         private string GetArcSensorPlant()
         {

@@ -10,7 +10,6 @@ using SYREDOR.Forms;
 using SYREDOR.Framework.Properties;
 using SYREDOR.Interfaces;
 using SYREDOR.Forms.DeviceConnectionForm;
-using SYREDOR.Framework.Settings;
 using SYREDOR.MBServer;
 using Unicon.Common.Logging;
 using Unicon.Common.Configuration;

@@ -10,7 +10,7 @@ using SYREDOR.Forms;
 using SYREDOR.Framework;
 using SYREDOR.Interfaces;
 using SYREDOR.MBServer;
-using Calleren.Common.Logging;
+using Unicon.Common.Logging;
 
 namespace SYREDOR.Framework.BusinessLogic
 {
@@ -152,7 +152,7 @@ namespace SYREDOR.Framework.BusinessLogic
                             if (versionString == "MR5") versionString = "Контроль РЗА";
                             else if (versionString.StartsWith("MR7"))
                             {
-                                versionString = device.Info.NameObnemex;
+                                versionString = device.Info.NameEltechnicaFromDevice;
                             }
 
                             if (device.HaveVersion) versionString += " ver." + device.DeviceVersion;
@@ -179,7 +179,7 @@ namespace SYREDOR.Framework.BusinessLogic
                             versionString = device.IsConnect ? device.Info.Name : "нет связи с устройством";
                             if (versionString.StartsWith("MR7"))
                             {
-                                versionString = device.Info.NameObnemex;
+                                versionString = device.Info.NameEltechnicaFromDevice;
                             }
                             else if (versionString == "MR5")
                             {
@@ -706,7 +706,7 @@ namespace SYREDOR.Framework.BusinessLogic
 
                         }
 
-                        Framework.MainWindow.InvokeAction(() => MessageBox.Show(Framework.MainWindow, message, @"Устройство"));
+                        Framework.MainWindow.InvokeAction(() => MessageBox.Show(Framework.MainWindow.Instance, message, @"Устройство"));
                     }
 
                     // If the node name is not a known device name, the node is removed and a port
