@@ -1,0 +1,136 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using System.Threading;
+using SYREDOR.MBServer;
+using Unicon.Common.Logging;
+using Xunit;
+
+namespace SYREDOR.Tests
+{
+    /// <summary>
+    /// The device stand-in of the run (stubs/DeviceSimulator on 127.0.0.1, free ports), killed at
+    /// the end with the main window closed; the exchange log goes to a temporary folder.
+    /// </summary>
+    public sealed class StandIns : IDisposable
+    {
+        public const string MR761 = "MR 761 1 2 3 3.16 X E:KRZA761 T8N4D40R35";
+
+        private readonly Process _process;
+
+        public StandIns()
+        {
+            Logger.LogDirectory = Path.Combine(Path.GetTempPath(), "syredor-tests-" + Guid.NewGuid().ToString("N"));
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceSimulator.exe");
+            this._process = Process.Start(new ProcessStartInfo("mono",
+                $"\"{exe}\" --tcp-port 0 --rtu-port 0 --identity \"{MR761}\" --port-reply \"PORT 0\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            });
+            Match ports = Regex.Match(this._process.StandardOutput.ReadLine() ?? string.Empty, @"listening tcp=(\d+) rtu=(\d+)");
+            if (!ports.Success) throw new InvalidOperationException("The stand-in did not start");
+            this.Tcp = int.Parse(ports.Groups[1].Value);
+            this.Rtu = int.Parse(ports.Groups[2].Value);
+        }
+
+        /// <summary>
+        /// Ports of device 1, an MR761 3.16 with connection port TCP/IP: Modbus TCP, RTU over TCP
+        /// </summary>
+        public int Tcp { get; }
+        public int Rtu { get; }
+
+        /// <summary>
+        /// A Modbus link over a socket to port of a stand-in
+        /// </summary>
+        public static Modbus Connect(int port, ModbusType type, int timeout = 1000)
+        {
+            var socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp)
+            {
+                ReceiveTimeout = timeout,
+                NoDelay = true
+            };
+            socket.Connect(IPAddress.Loopback, port);
+            var modbus = new Modbus();
+            modbus.SetNetworkConnection(socket, type);
+            return modbus;
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                Ui.Stop();
+            }
+            finally
+            {
+                this._process.Kill();
+                this._process.WaitForExit(5000);
+                if (Directory.Exists(Logger.LogDirectory)) Directory.Delete(Logger.LogDirectory, true);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Records what the program sends to the stand-in: a relay for one connection in between
+    /// </summary>
+    public sealed class Relay
+    {
+        private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
+        private readonly MemoryStream _sent = new MemoryStream();
+
+        public Relay(int target)
+        {
+            this._listener.Start();
+            new Thread(() => Pump(() =>
+            {
+                using (TcpClient client = this._listener.AcceptTcpClient())
+                using (var device = new TcpClient("127.0.0.1", target))
+                {
+                    this._listener.Stop();
+                    NetworkStream fromProgram = client.GetStream(), toDevice = device.GetStream();
+                    new Thread(() => Pump(() => toDevice.CopyTo(fromProgram))) { IsBackground = true }.Start();
+                    var buffer = new byte[512];
+                    int read;
+                    while ((read = fromProgram.Read(buffer, 0, buffer.Length)) > 0)
+                    {
+                        lock (this._sent) this._sent.Write(buffer, 0, read);
+                        toDevice.Write(buffer, 0, read);
+                    }
+                }
+            })) { IsBackground = true }.Start();
+        }
+
+        public int Port => ((IPEndPoint)this._listener.LocalEndpoint).Port;
+
+        public byte[] Sent
+        {
+            get
+            {
+                lock (this._sent) return this._sent.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// Runs a transfer until either side closes
+        /// </summary>
+        private static void Pump(Action transfer)
+        {
+            try
+            {
+                transfer();
+            }
+            catch (Exception e) when (e is IOException || e is SocketException || e is ObjectDisposedException)
+            {
+            }
+        }
+    }
+
+    [CollectionDefinition("Program")]
+    public class ProgramCollection : ICollectionFixture<StandIns>
+    {
+    }
+}
