@@ -211,7 +211,7 @@ namespace SYREDOR.Devices
         /// <summary>
         /// Разбирает прочитанный ответ о версии в Info
         /// </summary>
-        public void InitVersion()
+        public virtual void InitVersion()
         {
             if (this._versionBuffer != null)
             {

@@ -25,13 +25,14 @@ namespace SYREDOR.DeviceSimulator
 
         private const string USAGE =
             "usage: mono DeviceSimulator.exe [--tcp-port N] [--rtu-port N] [--number N]\n" +
-            "                                [--identity \"TEXT\"] [--port-reply \"TEXT\"] [--ge N]\n" +
+            "                                [--identity \"TEXT\"] [--port-reply \"TEXT\"] [--ge N] [--files DIR]\n" +
             "  --tcp-port N      Modbus TCP port (0 = any free port), default 502\n" +
             "  --rtu-port N      Modbus RTU-over-TCP port (0 = any free port), default 503\n" +
             "  --number N        slave address (device number), default 1\n" +
             "  --identity TEXT   version reply, words 0x500..0x51F\n" +
             "  --port-reply TEXT port reply, words 0x520..0x527, default \"PORT 1\"\n" +
             "  --ge N            word 0x528 (graphic editor flag), default 0\n" +
+            "  --files DIR       folder of the device file store (requests at 0xE000)\n" +
             "Listens on 127.0.0.1 only; prints \"listening tcp=<port> rtu=<port>\" when ready.";
 
         /// <summary>
@@ -45,6 +46,7 @@ namespace SYREDOR.DeviceSimulator
             string identity = string.Empty;
             string portReply = "PORT 1";
             ushort ge = 0;
+            string files = null;
 
             try
             {
@@ -58,6 +60,7 @@ namespace SYREDOR.DeviceSimulator
                         case "--identity": identity = Program.Value(args, ref i); break;
                         case "--port-reply": portReply = Program.Value(args, ref i); break;
                         case "--ge": ge = ushort.Parse(Program.Value(args, ref i)); break;
+                        case "--files": files = Program.Value(args, ref i); break;
                         case "-h":
                         case "--help":
                             Console.WriteLine(USAGE);
@@ -78,6 +81,10 @@ namespace SYREDOR.DeviceSimulator
             device.WriteText(IDENTITY_START, IDENTITY_WORDS, identity);
             device.WriteText(PORT_START, PORT_WORDS, portReply);
             device.WriteRegisters(GE_ADDRESS, new[] { ge });
+            if (files != null)
+            {
+                device.Files = new FileStore(files);
+            }
 
             ModbusListener tcp = new TcpModbusListener(device, new IPEndPoint(IPAddress.Loopback, tcpPort));
             ModbusListener rtu = new RtuOverTcpListener(device, new IPEndPoint(IPAddress.Loopback, rtuPort));

@@ -44,6 +44,11 @@ namespace SYREDOR.DeviceSimulator
         /// </summary>
         public byte Number => this._number;
 
+        /// <summary>
+        /// Файловая система (null - нет)
+        /// </summary>
+        public FileStore Files { get; set; }
+
         #region [Память]
         /// <summary>
         /// Записать слова с адреса start
@@ -150,6 +155,10 @@ namespace SYREDOR.DeviceSimulator
                 values[i] = (ushort)Word(pdu, 6 + i * 2);
             }
             this.WriteRegisters(start, values);
+            if (this.Files != null && start == FileStore.REQUEST_ADDRESS)
+            {
+                this.WriteRegisters(FileStore.ANSWER_ADDRESS, this.Files.Handle(this.ReadRegisters(start, FileStore.REQUEST_WORDS)));
+            }
             return new byte[] { pdu[0], pdu[1], pdu[2], pdu[3], pdu[4] };
         }
 
