@@ -7,6 +7,7 @@ using SYREDOR.Forms;
 using SYREDOR.Forms.DeviceConnectionForm;
 using SYREDOR.Framework.BusinessLogic;
 using SYREDOR.MBServer;
+using SYREDOR.MR5;
 using Unicon.Common.Logging;
 using Xunit;
 
@@ -36,7 +37,7 @@ namespace SYREDOR.Tests
             Assert.Equal(new[] { "Контроль РЗА", "Контроль РЗА771" },
                 Ui.Run(() => Texts(Ui.Field<ToolStripDropDownButton>(Ui.Window, "_addDeviceButton").DropDownItems)));
 
-            using (new Plugins(typeof(NodeDevice), typeof(K_RZA), typeof(K_RZA_Universal)))
+            using (new Plugins(typeof(NodeDevice), typeof(K_RZA_Universal)))
             {
                 Assert.Equal(new[] { "Контроль-сеть=NodeDevice", "Контроль РЗА=K_RZA", "Контроль РЗА771=K_RZA_Universal" }, Ui.Run(() =>
                 {

@@ -19,22 +19,20 @@ namespace SYREDOR.Tests
     {
         public const string MR761 = "MR 761 1 2 3 3.16 X E:KRZA761 T8N4D40R35";
 
+        public const string KRZA = "K-RZA 1 2 3 4 50.06";
+
         private readonly Process _process;
+        private readonly Process _krzaProcess;
 
         public StandIns()
         {
             Logger.LogDirectory = Path.Combine(Path.GetTempPath(), "syredor-tests-" + Guid.NewGuid().ToString("N"));
-            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceSimulator.exe");
-            this._process = Process.Start(new ProcessStartInfo("mono",
-                $"\"{exe}\" --tcp-port 0 --rtu-port 0 --identity \"{MR761}\" --port-reply \"PORT 0\"")
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true
-            });
-            Match ports = Regex.Match(this._process.StandardOutput.ReadLine() ?? string.Empty, @"listening tcp=(\d+) rtu=(\d+)");
-            if (!ports.Success) throw new InvalidOperationException("The stand-in did not start");
-            this.Tcp = int.Parse(ports.Groups[1].Value);
-            this.Rtu = int.Parse(ports.Groups[2].Value);
+            this._process = Start($"--identity \"{MR761}\" --port-reply \"PORT 0\"", out int tcp, out int rtu);
+            this.Tcp = tcp;
+            this.Rtu = rtu;
+            this.Files = Path.Combine(Logger.LogDirectory, "files");
+            this._krzaProcess = Start($"--identity \"{KRZA}\" --files \"{this.Files}\"", out tcp, out rtu);
+            this.KrzaTcp = tcp;
         }
 
         /// <summary>
@@ -42,6 +40,27 @@ namespace SYREDOR.Tests
         /// </summary>
         public int Tcp { get; }
         public int Rtu { get; }
+
+        /// <summary>
+        /// Modbus TCP port of device 1, a Контроль РЗА 50.06 whose file store is the folder Files
+        /// </summary>
+        public int KrzaTcp { get; }
+        public string Files { get; }
+
+        private static Process Start(string options, out int tcp, out int rtu)
+        {
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceSimulator.exe");
+            Process process = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" --tcp-port 0 --rtu-port 0 {options}")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            });
+            Match ports = Regex.Match(process.StandardOutput.ReadLine() ?? string.Empty, @"listening tcp=(\d+) rtu=(\d+)");
+            if (!ports.Success) throw new InvalidOperationException("The stand-in did not start");
+            tcp = int.Parse(ports.Groups[1].Value);
+            rtu = int.Parse(ports.Groups[2].Value);
+            return process;
+        }
 
         /// <summary>
         /// A Modbus link over a socket to port of a stand-in
@@ -67,8 +86,11 @@ namespace SYREDOR.Tests
             }
             finally
             {
-                this._process.Kill();
-                this._process.WaitForExit(5000);
+                foreach (Process process in new[] { this._process, this._krzaProcess })
+                {
+                    process.Kill();
+                    process.WaitForExit(5000);
+                }
                 if (Directory.Exists(Logger.LogDirectory)) Directory.Delete(Logger.LogDirectory, true);
             }
         }

@@ -20,10 +20,6 @@ namespace SYREDOR.Tests
         public Type[] Forms => new[] { typeof(TestForm) };
     }
 
-    public class K_RZA : Device
-    {
-    }
-
     /// <summary>
     /// A device type with a name and an image, named "Контроль-сеть" unless overridden
     /// </summary>
@@ -60,7 +56,7 @@ namespace SYREDOR.Tests
     }
 
     /// <summary>
-    /// Puts test device types in front of the loaded ones (as if found beside the exe) and takes
+    /// Adds test device types after the loaded ones (as if found beside the exe) and takes
     /// them out again on Dispose
     /// </summary>
     public sealed class Plugins : IDisposable
@@ -70,7 +66,7 @@ namespace SYREDOR.Tests
         public Plugins(params Type[] types)
         {
             this._types = types;
-            DllLoader.DeviceTypes.InsertRange(0, types);
+            DllLoader.DeviceTypes.AddRange(types);
             foreach (Type type in types)
             {
                 if (Activator.CreateInstance(type) is INodeView view)

@@ -123,10 +123,14 @@ namespace SYREDOR.Tests
         }
 
         /// <summary>
-        /// A private field (the names in the dialogs' Designer.cs)
+        /// A private field (the names in the dialogs' Designer.cs), of the form's class or a base
         /// </summary>
-        public static T Field<T>(object owner, string name) =>
-            (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        public static T Field<T>(object owner, string name)
+        {
+            Type type = owner.GetType();
+            while (type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) == null) type = type.BaseType;
+            return (T)type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
 
         /// <summary>
         /// Text of the first node that matches, null when there is none
