@@ -45,6 +45,7 @@ namespace SYREDOR.Devices.Structures
         /// <summary>
         /// Адреса (номера байт), не входящие в файл уставок
         /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
         public List<int> IgnoredAddresses { get; } = new List<int>();
 
         private IEnumerable<FieldInfo> LayoutFields

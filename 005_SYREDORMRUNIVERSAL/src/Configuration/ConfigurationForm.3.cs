@@ -17,16 +17,9 @@ using SYREDOR.MRUNIVERSAL.Configuration.Structures;
 using SYREDOR.MRUNIVERSAL.Configuration.Structures.MeasuringTransformer;
 using SYREDOR.MRUNIVERSAL.Configuration.Structures.MeasuringTransformer.Ittl;
 using SYREDOR.MRUNIVERSAL.Configuration.Structures.Oscope;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.Oscope.OscFilter;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.Oscope.OscundVals;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.Oscope.OscundVals771;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.Oscope.OscundValsMr762Vers4;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.Oscope.OscundValsVers4;
 using SYREDOR.MRUNIVERSAL.Configuration.Structures.RelayInd;
 using SYREDOR.MRUNIVERSAL.Configuration.Structures.Vls;
-using SYREDOR.Properties;
 using Unicon.Common.Connection;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.DispepairInterconnection;
 using SYREDOR.Devices;
 
 namespace SYREDOR.MRUNIVERSAL.Configuration
@@ -506,6 +499,8 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
                     SetValueProgressBar(6);
                     _fileDriver.ReadFile(SignaturesListRead, LIST_FILE_NAME);
                     break;
+                case ModbusType.TCP:
+                case ModbusType.TCP_EN:
                 case ModbusType.DEFAULT:
                     // On the default Modbus type, links below 921600 baud use the built-in default
                     // captions and read only the settings. Faster links read the caption files

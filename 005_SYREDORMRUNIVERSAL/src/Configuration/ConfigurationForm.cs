@@ -14,9 +14,7 @@ using SYREDOR.Forms.TreeViews;
 using SYREDOR.Interfaces;
 using SYREDOR.MBServer;
 using SYREDOR.MRUNIVERSAL.Configuration.Structures;
-using SYREDOR.MBServer.Queries;
 using SYREDOR.MRUNIVERSAL.Configuration.Structures.Goose;
-using SYREDOR.MRUNIVERSAL.SystemJournal.Structures;
 using SYREDOR.MRUNIVERSAL.Configuration.Structures.UROV;
 using System.Threading.Tasks;
 
@@ -34,6 +32,7 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
         public ConfigurationForm(K_RZA_Universal device)
         {
             this.InitializeComponent();
+            this.CreateRepeatedControls();
             this._device = device;
             this._version = _device.Info.VersionDouble;
             Strings.InitDeviceInfo(this._device.Info);
@@ -135,11 +134,8 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
                     this._configurationObrBig.ReadOk += HandlerHelper.CreateHandler(this, () => _progressBar.PerformStep());
                     this._configurationObrBig.ReadFail += HandlerHelper.CreateHandler(this, () => { this._configurationObrBig.RemoveStructQueries(); ConfigurationReadFail(); });
                     this._configurationObrBig.WriteFail += HandlerHelper.CreateHandler(this, () => { this._configurationObrBig.RemoveStructQueries(); ConfigurationWriteFail(); });
-                    this._currentSetpointsStructOBR = new ConfigurationStructOBR();
+                    this._currentSetpointsStructObrBig = new ConfigurationStructObrBig();
                     break;
-                // The config from device.ConfigurationOBR is paired here with a
-                // ConfigurationStructObrBig struct, while the 114-input branch above pairs
-                // ConfigurationObrBig with ConfigurationStructOBR.
                 case ("MR761OBR", _, _):
                     this._configurationOBR = device.ConfigurationOBR;
                     this._configurationOBR.AllReadOk += HandlerHelper.CreateReadArrayHandler(this, ConfigurationReadOk);
@@ -148,7 +144,7 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
                     this._configurationOBR.ReadOk += HandlerHelper.CreateHandler(this, () => _progressBar.PerformStep());
                     this._configurationOBR.ReadFail += HandlerHelper.CreateHandler(this, () => { this._configurationOBR.RemoveStructQueries(); ConfigurationReadFail(); });
                     this._configurationOBR.WriteFail += HandlerHelper.CreateHandler(this, () => { this._configurationOBR.RemoveStructQueries(); ConfigurationWriteFail(); });
-                    this._currentSetpointsStructObrBig = new ConfigurationStructObrBig();
+                    this._currentSetpointsStructOBR = new ConfigurationStructOBR();
                     break;
 
                 // Any model other than MR771 and MR761OBR reaches the version cases; 3.16 and

@@ -1,4 +1,4 @@
-using Calleren.Common.Connection;
+using Unicon.Common.Connection;
 using SYREDOR.Devices.Structures;
 using SYREDOR.Devices.Structures.Attributes;
 
