@@ -8,6 +8,8 @@ using SYREDOR.Forms.DeviceConnectionForm;
 using SYREDOR.Framework.BusinessLogic;
 using SYREDOR.MBServer;
 using SYREDOR.MR5;
+using SYREDOR.MRUNIVERSAL;
+using FileSharingForm = SYREDOR.MRUNIVERSAL.FileSharingService.FileSharingForm;
 using Unicon.Common.Logging;
 using Xunit;
 
@@ -19,7 +21,7 @@ namespace SYREDOR.Tests
     [Collection("Program")]
     public class JobTests
     {
-        private const string MR761_TCP = "№1 Тестовое устройство (KRZA761 ver.3.16 (TCP))";
+        private const string MR761_TCP = "№1 Контроль РЗА771 (KRZA761 ver.3.16 (TCP))";
 
         private readonly StandIns _standIns;
 
@@ -37,7 +39,7 @@ namespace SYREDOR.Tests
             Assert.Equal(new[] { "Контроль РЗА", "Контроль РЗА771" },
                 Ui.Run(() => Texts(Ui.Field<ToolStripDropDownButton>(Ui.Window, "_addDeviceButton").DropDownItems)));
 
-            using (new Plugins(typeof(NodeDevice), typeof(K_RZA_Universal)))
+            using (new Plugins(typeof(NodeDevice)))
             {
                 Assert.Equal(new[] { "Контроль-сеть=NodeDevice", "Контроль РЗА=K_RZA", "Контроль РЗА771=K_RZA_Universal" }, Ui.Run(() =>
                 {
@@ -51,13 +53,12 @@ namespace SYREDOR.Tests
         [Fact]
         public void J2_DeviceMenuAddsDeviceWithChosenVersionAndForms()
         {
-            using (new Plugins(typeof(K_RZA_Universal)))
             {
                 ToolStripItem item = Ui.Run(() =>
                 {
                     var menu = new ContextMenuStrip();
                     MenuManager.AddDeviceItems(menu);
-                    return menu.Items.Cast<ToolStripItem>().Single(i => i.Text == K_RZA_Universal.NAME);
+                    return menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Контроль РЗА771");
                 });
                 Ui.Post(() => item.PerformClick());
                 var choose = Ui.WaitForm<ChooseVersion>();
@@ -67,8 +68,8 @@ namespace SYREDOR.Tests
                     Ui.Field<Button>(choose, "_okButton").PerformClick();
                 });
 
-                WaitCaption(n => n.Tag is K_RZA_Universal, "№1 Тестовое устройство (оффлайн-режим ver.3.16)");
-                Assert.Equal("Проект/Тестовая форма", Ui.Run(() =>
+                WaitCaption(n => n.Tag is K_RZA_Universal, "№1 Контроль РЗА771 (оффлайн-режим ver.3.16)");
+                Assert.Equal("Проект/Конфигурация,Работа с файлами", Ui.Run(() =>
                 {
                     TreeNode node = Ui.Find(n => n.Tag is K_RZA_Universal);
                     return node.Parent.Text + "/" + string.Join(",", node.Nodes.Cast<TreeNode>().Select(n => n.Text));
@@ -95,14 +96,19 @@ namespace SYREDOR.Tests
         [InlineData(false, ModbusType.TCP, "Тип устройства не определен.", null)]
         public void J4_ConnectReadsVersionAndChoosesType(bool plugin, ModbusType link, string message, string caption)
         {
-            using (new Plugins(plugin ? new[] { typeof(K_RZA_Universal) } : new Type[0]))
+            if (!plugin) DllLoader.DeviceTypes.Remove(typeof(K_RZA_Universal));
+            try
             {
                 Ui.Post(() => Ui.Field<ToolStripButton>(Ui.Window, "_connectButton").PerformClick());
                 FillConnection(Ui.WaitForm<DeviceConnectionForm>(), 1, link, link == ModbusType.TCP ? this._standIns.Tcp : this._standIns.Rtu);
 
                 Assert.Equal(message, Ui.AnswerMessageBox(DialogResult.OK));
                 Assert.Equal(caption, Ui.NodeText(n => n.Tag is Device));
-                Assert.Equal(plugin, Ui.NodeText(n => n.Tag as Type == typeof(TestForm)) != null);
+                Assert.Equal(plugin, Ui.NodeText(n => n.Tag as Type == typeof(FileSharingForm)) != null);
+            }
+            finally
+            {
+                if (!plugin) DllLoader.DeviceTypes.Add(typeof(K_RZA_Universal));
             }
         }
 
@@ -114,7 +120,6 @@ namespace SYREDOR.Tests
         public void MrClick_DeviceNotAnswering_RetriesAsksAndGoesOffline()
         {
             var relay = new Relay(this._standIns.Tcp);
-            using (new Plugins(typeof(K_RZA_Universal)))
             {
                 Ui.Post(MenuManager.MrClick);
                 FillConnection(Ui.WaitForm<DeviceConnectionForm>(), 2, ModbusType.TCP, relay.Port, 300);
@@ -130,7 +135,7 @@ namespace SYREDOR.Tests
                     Ui.Field<TextBox>(offline, "_plantTextBox").Text = "T8N4D40R35";
                     Ui.Field<Button>(offline, "_okButton").PerformClick();
                 });
-                WaitCaption(n => n.Tag is K_RZA_Universal, "№2 Тестовое устройство (оффлайн-режим ver.3.16)");
+                WaitCaption(n => n.Tag is K_RZA_Universal, "№2 Контроль РЗА771 (оффлайн-режим ver.3.16)");
 
                 Click(Ui.Run(() => Ui.Find(n => n.Tag is K_RZA_Universal)), "Посмотреть информацию об устройстве");
                 var about = Ui.WaitForm<AboutDevice>();
@@ -182,22 +187,21 @@ namespace SYREDOR.Tests
         [Fact]
         public void J6_FormOpensForItsDeviceAndClosesWithPortOrNode()
         {
-            using (new Plugins(typeof(K_RZA_Universal)))
             {
                 var device = new K_RZA_Universal { Info = { Name = "MR761", Version = "3.16" } };
                 Ui.Run(() => TreeManager.AddDeviceNode(device, null, true));
                 TreeNode deviceNode = TreeManager.GetDeviceNode(device);
-                TreeNode formNode = Ui.Run(() => deviceNode.Nodes[0]);
+                TreeNode formNode = Ui.Run(() => deviceNode.Nodes[1]);
 
-                TestForm Open() => Ui.Run(() =>
+                FileSharingForm Open() => Ui.Run(() =>
                 {
                     FormManager.Open(formNode);
                     FormManager.Open(formNode);
-                    return Application.OpenForms.OfType<TestForm>().Single();
+                    return Application.OpenForms.OfType<FileSharingForm>().Single();
                 });
 
-                TestForm form = Open();
-                Assert.Same(device, form.Device);
+                FileSharingForm form = Open();
+                Assert.Same(device, Ui.Field<Device>(form, "_device"));
                 Ui.Run(() => TreeManager.FreePort(deviceNode));
                 Assert.True(form.IsDisposed);
 
@@ -212,10 +216,10 @@ namespace SYREDOR.Tests
         /// The caption for each link and mode
         /// </summary>
         [Theory]
-        [InlineData(false, ModbusType.RTU, "", "№1 Тестовое устройство (оффлайн-режим ver.3.16)")]
-        [InlineData(true, ModbusType.RTU, "", "№1 Тестовое устройство (KRZA761 ver.3.16)")]
+        [InlineData(false, ModbusType.RTU, "", "№1 Контроль РЗА771 (оффлайн-режим ver.3.16)")]
+        [InlineData(true, ModbusType.RTU, "", "№1 Контроль РЗА771 (KRZA761 ver.3.16)")]
         [InlineData(true, ModbusType.TCP, "", MR761_TCP)]
-        [InlineData(true, ModbusType.TCP_EN, "Щит 1", "№1 Тестовое устройство [Щит 1] (KRZA761 ver.3.16 (TCP))")]
+        [InlineData(true, ModbusType.TCP_EN, "Щит 1", "№1 Контроль РЗА771 [Щит 1] (KRZA761 ver.3.16 (TCP))")]
         public void ReplaceText_ShowsModeLinkAndCaption(bool connected, ModbusType link, string caption, string expected)
         {
             var device = new K_RZA_Universal

@@ -5,6 +5,7 @@ using System.Text;
 using System.Threading.Tasks;
 using SYREDOR.Devices;
 using SYREDOR.MR5;
+using SYREDOR.MRUNIVERSAL;
 using SYREDOR.MBServer;
 using Unicon.Common.Connection;
 using Xunit;
@@ -74,10 +75,7 @@ namespace SYREDOR.Tests
         [InlineData("MR999", "1.00", null)]
         public void GetDeviceType_ChoosesByNameAndVersion(string name, string version, string type)
         {
-            using (new Plugins(typeof(K_RZA_Universal)))
-            {
-                Assert.Equal(type, new DeviceInfo { Name = name, Version = version }.GetDeviceType()?.Name);
-            }
+            Assert.Equal(type, new DeviceInfo { Name = name, Version = version }.GetDeviceType()?.Name);
         }
 
         [Theory]

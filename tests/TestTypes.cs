@@ -8,19 +8,6 @@ using SYREDOR.Interfaces;
 namespace SYREDOR.Tests
 {
     /// <summary>
-    /// Stands for the plug-in types the program searches by name (DeviceInfo.GetDeviceType,
-    /// MenuManager): a device with versions and one form per version.
-    /// </summary>
-    public class K_RZA_Universal : NodeDevice, IDeviceVersion
-    {
-        public const string NAME = "Тестовое устройство";
-
-        public override string NodeName => NAME;
-        public List<string> Versions => new List<string> { "3.15", "3.16" };
-        public Type[] Forms => new[] { typeof(TestForm) };
-    }
-
-    /// <summary>
     /// A device type with a name and an image, named "Контроль-сеть" unless overridden
     /// </summary>
     public class NodeDevice : Device, INodeView
@@ -31,28 +18,6 @@ namespace SYREDOR.Tests
         public bool ForceShow => false;
         public Image NodeImage => new Bitmap(16, 16);
         public virtual string NodeName => "Контроль-сеть";
-    }
-
-    public class TestForm : Form, IFormView, INodeView
-    {
-        public TestForm()
-        {
-        }
-
-        public TestForm(Device device)
-        {
-            this.Device = device;
-        }
-
-        public Device Device { get; }
-        public Type FormDevice => typeof(K_RZA_Universal);
-        public bool Multishow => false;
-        public Type ClassType => typeof(TestForm);
-        public INodeView[] ChildNodes => new INodeView[0];
-        public bool Deletable => false;
-        public bool ForceShow => false;
-        public Image NodeImage => null;
-        public string NodeName => "Тестовая форма";
     }
 
     /// <summary>
