@@ -139,8 +139,8 @@ namespace SYREDOR.Tests
 
                 Click(Ui.Run(() => Ui.Find(n => n.Tag is K_RZA_Universal)), "Посмотреть информацию об устройстве");
                 var about = Ui.WaitForm<AboutDevice>();
-                Assert.Equal("2 MR761 3.16 T8N4D40R35 оффлайн", Ui.Run(() => string.Join(" ", new[] { "_numberValueLabel",
-                    "_nameValueLabel", "_versionValueLabel", "_plantValueLabel", "_linkTypeValueLabel" }.Select(f => Ui.Field<Label>(about, f).Text))));
+                Assert.Equal("2 MR761 3.16 T8N4D40R35 оффлайн", Ui.Run(() => string.Join(" ", new[] { 0, 1, 2, 3, 7 }
+                    .Select(i => Ui.Field<TextBox>(about, "_infoTextBox").Lines[i].Split(':')[1].Trim()))));
             }
         }
 

@@ -21,14 +21,17 @@ namespace SYREDOR.Forms
             this.InitializeComponent();
 
             DeviceInfo info = device.Info ?? new DeviceInfo();
-            this._numberValueLabel.Text = device.DeviceNumber.ToString();
-            this._nameValueLabel.Text = info.Name;
-            this._versionValueLabel.Text = info.Version;
-            this._plantValueLabel.Text = GetPlant(info);
-            this._arcSensorValueLabel.Text = info.ArcSensor ? "да" : "нет";
-            this._graphicEditorValueLabel.Text = info.HaveGraphicEditor ? "да" : "нет";
-            this._connectionPortValueLabel.Text = GetConnectionPortText(info.ConnectionPort);
-            this._linkTypeValueLabel.Text = device.IsConnect ? GetLinkTypeText(device.MB.ModbusType) : "оффлайн";
+            this._infoTextBox.Lines = new[]
+            {
+                "Номер устройства: " + device.DeviceNumber,
+                "Устройство: " + info.Name,
+                "Версия: " + info.Version,
+                "Исполнение: " + GetPlant(info),
+                "Датчик дуги: " + (info.ArcSensor ? "да" : "нет"),
+                "Графический редактор: " + (info.HaveGraphicEditor ? "да" : "нет"),
+                "Порт подключения: " + GetConnectionPortText(info.ConnectionPort),
+                "Связь: " + (device.IsConnect ? GetLinkTypeText(device.MB.ModbusType) : "оффлайн")
+            };
         }
         #endregion [Конструктор]
 
