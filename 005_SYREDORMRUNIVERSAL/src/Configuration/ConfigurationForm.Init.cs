@@ -291,7 +291,6 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
         private void HideElements()
         {
             this.IsHideShowUca = this._device.DeviceType != "MR771";
-            this._resistGroupBox.Visible = this._device.Info.VoltagesCount != 0;
         }
         #endregion [Состояние]
 
