@@ -2,7 +2,7 @@
 <!-- Отчет об уставках всех групп: каждый элемент со вложенными - раздел, без вложенных - строка таблицы. -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform">
   <xsl:output method="html" encoding="utf-8"/>
-  <xsl:template match="/*">
+  <xsl:template match="/*" priority="2">
     <html>
       <head><meta charset="utf-8"/><title><xsl:value-of select="DeviceTypeEltechnica"/></title></head>
       <body>

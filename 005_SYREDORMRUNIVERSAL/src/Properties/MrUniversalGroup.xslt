@@ -2,7 +2,7 @@
 <!-- Отчет об уставках выбранной группы (GroupN = true); остальные группы пропускаются; каждый элемент со вложенными - раздел, без вложенных - строка таблицы. -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform">
   <xsl:output method="html" encoding="utf-8"/>
-  <xsl:template match="/*">
+  <xsl:template match="/*" priority="2">
     <html>
       <head><meta charset="utf-8"/><title><xsl:value-of select="DeviceTypeEltechnica"/></title></head>
       <body>
@@ -11,9 +11,9 @@
       </body>
     </html>
   </xsl:template>
-  <xsl:template match="Groups">
+  <xsl:template match="*[Группа]" priority="1">
     <xsl:variable name="root" select="/*"/>
-    <xsl:for-each select="*">
+    <xsl:for-each select="Группа">
       <xsl:variable name="n" select="position()"/>
       <xsl:if test="$root/*[local-name() = concat('Group', $n)] = 'true'">
         <h3>Группа <xsl:value-of select="$n"/></h3>

@@ -76,11 +76,12 @@ namespace SYREDOR.Forms.ValidatingClasses.New
         }
 
         /// <summary>
-        /// Число из текста; десятичная точка или запятая
+        /// Число из текста; десятичный разделитель - точка, запятая или разделитель текущей культуры
         /// </summary>
         public static bool TryParse(string text, out double value)
         {
-            return double.TryParse((text ?? string.Empty).Trim().Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+            string separator = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+            return double.TryParse((text ?? string.Empty).Trim().Replace(",", separator).Replace(".", separator), NumberStyles.Float, CultureInfo.CurrentCulture, out value);
         }
 
         /// <summary>
@@ -95,11 +96,11 @@ namespace SYREDOR.Forms.ValidatingClasses.New
         }
 
         /// <summary>
-        /// Текст значения свойства (числа - с точкой)
+        /// Текст значения свойства (числа - в текущей культуре, как их читает форма)
         /// </summary>
         public static string ToText(object value)
         {
-            return Convert.ToString(value, CultureInfo.InvariantCulture) ?? string.Empty;
+            return Convert.ToString(value, CultureInfo.CurrentCulture) ?? string.Empty;
         }
 
         /// <summary>
