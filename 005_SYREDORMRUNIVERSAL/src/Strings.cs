@@ -99,7 +99,7 @@ namespace SYREDOR.MRUNIVERSAL
 
         /// <summary>
         /// Подписи осциллографа по умолчанию: дискретные входы без двух последних, затем каналы
-        /// "K1".."K4". Каждый раз - новая копия: форма очищает полученный список.
+        /// "К1".."К4". Каждый раз - новая копия: форма очищает полученный список.
         /// </summary>
         public static List<string> DefaultSignaturesForOsc
         {
@@ -183,7 +183,7 @@ namespace SYREDOR.MRUNIVERSAL
             DefaultSignaturesSignals = Enumerable.Range(0, signatures.Count).ToDictionary(i => (ushort)i, i => signatures[i]);
             DefaultRelaySignals = new[] { "НЕТ" }.Concat(diskrets).Concat(RelaySignals.Values).ToList();
             _defaultSignaturesForOsc = diskrets.Take(Math.Max(0, diskrets.Count - OSC_EXCLUDED_DISKRETS))
-                .Concat(Enumerable.Range(1, OSC_CHANNELS_COUNT).Select(i => "K" + i))
+                .Concat(Enumerable.Range(1, OSC_CHANNELS_COUNT).Select(i => "К" + i))
                 .ToList();
         }
     }
