@@ -9,6 +9,7 @@ using SYREDOR.MRUNIVERSAL.Configuration;
 using SYREDOR.MRUNIVERSAL.Configuration.Structures;
 using SYREDOR.MRUNIVERSAL.Configuration.Structures.RelayInd;
 using SYREDOR.MRUNIVERSAL.FileSharingService;
+using SYREDOR.MRUNIVERSAL.GraphSchemeEditor.Structures;
 
 namespace SYREDOR.MRUNIVERSAL
 {
@@ -28,6 +29,11 @@ namespace SYREDOR.MRUNIVERSAL
         /// Слово блокировки конфигурации: бит 0 - запись конфигурации запрещена
         /// </summary>
         private const ushort BLOCK_ADDRESS = 0x0D10;
+
+        /// <summary>
+        /// Входы графического редактора
+        /// </summary>
+        private const ushort ELEMENTS_GE_ADDRESS = 0x3100;
         #endregion [Адреса]
 
         public K_RZA_Universal()
@@ -43,6 +49,7 @@ namespace SYREDOR.MRUNIVERSAL
             this.ConfigurationOBRVers315 = new MemoryEntity<ConfigurationStructOBRVers315>(this, CONFIGURATION_ADDRESS);
             this.ConfigurationObrBigVers315 = new MemoryEntity<ConfigurationStructObrBigVers315>(this, CONFIGURATION_ADDRESS);
             this.Rele = new MemoryEntity<AllReleStruct>(this, RELE_ADDRESS);
+            this.ElementsGE = new MemoryEntity<ElementsGE>(this, ELEMENTS_GE_ADDRESS);
         }
 
         #region [Конфигурация]
@@ -61,6 +68,11 @@ namespace SYREDOR.MRUNIVERSAL
         /// Виртуальные реле
         /// </summary>
         public MemoryEntity<AllReleStruct> Rele { get; private set; }
+
+        /// <summary>
+        /// Входы графического редактора
+        /// </summary>
+        public MemoryEntity<ElementsGE> ElementsGE { get; private set; }
         #endregion [Конфигурация]
 
         /// <summary>
@@ -100,7 +112,9 @@ namespace SYREDOR.MRUNIVERSAL
         #region [IDeviceVersion]
         public List<string> Versions => new List<string> { "3.09", "3.15", "3.16", "1.14", "1.20", "1.21" };
 
-        public Type[] Forms => new[] { typeof(ConfigurationForm), typeof(FileSharingForm) };
+        public Type[] Forms => this.Info.HaveGraphicEditor
+            ? new[] { typeof(ConfigurationForm), typeof(FileSharingForm), typeof(GraphSchemeEditor.DiagramDesignerMainForm) }
+            : new[] { typeof(ConfigurationForm), typeof(FileSharingForm) };
         #endregion [IDeviceVersion]
 
         #region [INodeView]

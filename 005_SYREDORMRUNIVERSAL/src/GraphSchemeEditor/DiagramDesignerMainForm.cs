@@ -11,14 +11,10 @@ using System.Xml;
 using SYREDOR.Forms.BinFileGraphics;
 using SYREDOR.Interfaces;
 using SYREDOR.MBServer;
-using SYREDOR.MR5.PlusExtentions;
 using SYREDOR.NShape;
 using SYREDOR.NShape.WinFormsUI;
-using Calleren;
-using Calleren.Common.Connection;
-using SYREDOR.BSBGL;
+using Unicon.Common.Connection;
 using SYREDOR.MRUNIVERSAL.GraphSchemeEditor.Structures;
-using GraphSchemeEditor.Export;
 using SYREDOR.MRUNIVERSAL;
 
 using SYREDOR.MRUNIVERSAL.Properties;
@@ -540,7 +536,7 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor
 
             for (int i = 3; i < (compressed.Length + 1) / 2 + 3; i++)
             {
-                if ((i - 2) * 2 + 1 < compressed.Length)
+                if ((i - 3) * 2 + 1 < compressed.Length)
                 {
                     compressedWithoutTitleInfo[i] = (ushort)(compressed[(i - 3) * 2 + 1] << 8);
                 }
@@ -715,7 +711,7 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor
             var compressed = new byte[readWords[0]];
             for (int i = 3; i < (compressed.Length + 1) / 2 + 3; i++)
             {
-                if ((i - 2) * 2 + 1 < compressed.Length)
+                if ((i - 3) * 2 + 1 < compressed.Length)
                 {
                     compressed[(i - 3) * 2 + 1] = (byte)(readWords[i] >> 8);
                 }

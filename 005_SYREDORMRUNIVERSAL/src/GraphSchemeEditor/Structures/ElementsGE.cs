@@ -6,7 +6,7 @@ using SYREDOR.MRUNIVERSAL.Properties;
 using SYREDOR.Devices.Structures;
 using SYREDOR.Devices.Structures.Attributes;
 using SYREDOR.NShape.WinFormsUI;
-using Calleren.Common.Connection;
+using Unicon.Common.Connection;
 
 namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor.Structures
 {
