@@ -1,17 +1,7 @@
 using System.Xml.Serialization;
 using SYREDOR.Devices.Structures;
 using SYREDOR.Devices.Structures.Attributes;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.AntiBounce;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.BlockInput;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.Commands;
 using SYREDOR.MRUNIVERSAL.Configuration.Structures.ConfigSystem;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.Defenses.InputSignals;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.Goose;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.Oscope;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.Switch;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.UROV;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.Vls;
-using SYREDOR.MRUNIVERSAL.GraphSchemeEditor.Structures;
 
 namespace SYREDOR.MRUNIVERSAL.Configuration.Structures
 {
@@ -23,52 +13,14 @@ namespace SYREDOR.MRUNIVERSAL.Configuration.Structures
     /// всего 6580 слов (13160 байт).
     /// </summary>
     /// <typeparam name="TSetpoints">Уставки всех групп</typeparam>
-    public class ConfigurationNew<TSetpoints> : ConfigurationCommon where TSetpoints : StructBase, new()
+    public class ConfigurationNew<TSetpoints> : ConfigurationParts<TSetpoints> where TSetpoints : StructBase, new()
     {
-        #region [Fields]
-
-        [Layout(0)] private TSetpoints _setpoints;
-        [Layout(1)] private SwitchStruct _switch;
-        [Layout(2)] private InputSignalStruct _inputSignals;
-        [Layout(3)] private OscopeStruct _oscope;
-        [Layout(4)] private AutomaticsParametersStruct _automatics;
         [Layout(5)] private ConfigIpStruct _ethernet;
         [Layout(6)] private ConfigRs485Struct _rs485First;
         [Layout(7)] private ConfigRs485Struct _rs485Second;
         [Layout(8)] private ConfigNetAddStruct _netAdd;
         [Layout(9)] private ConfigChooseStruct _choose;
         [Layout(10)] private ConfigAddStruct _configAdd;
-        [Layout(11)] private UrovStruct _urov;
-        [Layout(12)] private GooseConfig _goose;
-        [Layout(13)] private AllOutputLogicSignalStruct _vls;
-        [Layout(14)] private AllAntiBounce _antiBounce;
-        [Layout(15)] private AllComands _commands;
-        [Layout(16)] private ButtonsGEStruct _buttons;
-        [Layout(17)] private BlockInputStruct _blockInput;
-
-        #endregion [Fields]
-
-        #region [Properties]
-
-        /// <summary>
-        /// Уставки всех групп
-        /// </summary>
-        [XmlElement(ElementName = "Уставки")]
-        public TSetpoints Setpoints
-        {
-            get { return this._setpoints; }
-            set { this._setpoints = value ?? new TSetpoints(); }
-        }
-
-        /// <summary>
-        /// Осциллограф
-        /// </summary>
-        [XmlElement(ElementName = "Осциллограф")]
-        public OscopeStruct Oscope
-        {
-            get { return this._oscope; }
-            set { this._oscope = value ?? new OscopeStruct(); }
-        }
 
         /// <summary>
         /// Настройки Ethernet
@@ -80,57 +32,6 @@ namespace SYREDOR.MRUNIVERSAL.Configuration.Structures
             set { this._ethernet = value ?? new ConfigIpStruct(); }
         }
 
-        /// <summary>
-        /// Блоки GOOSE-сигналов
-        /// </summary>
-        [XmlElement(ElementName = "GOOSE")]
-        public GooseConfig Gooses
-        {
-            get { return this._goose; }
-            set { this._goose = value ?? new GooseConfig(); }
-        }
-
-        /// <summary>
-        /// Выходные логические сигналы
-        /// </summary>
-        [XmlElement(ElementName = "ВЛС")]
-        public AllOutputLogicSignalStruct OutputLogic
-        {
-            get { return this._vls; }
-            set { this._vls = value ?? new AllOutputLogicSignalStruct(); }
-        }
-
-        /// <summary>
-        /// Антидребезг дискретных входов
-        /// </summary>
-        [XmlElement(ElementName = "Антидребезг")]
-        public AllAntiBounce AntiBounces
-        {
-            get { return this._antiBounce; }
-            set { this._antiBounce = value ?? new AllAntiBounce(); }
-        }
-
-        /// <summary>
-        /// Команды
-        /// </summary>
-        [XmlElement(ElementName = "Команды")]
-        public AllComands AllCommands
-        {
-            get { return this._commands; }
-            set { this._commands = value ?? new AllComands(); }
-        }
-
-        /// <summary>
-        /// Команды F-кнопок
-        /// </summary>
-        [XmlElement(ElementName = "F-кнопки")]
-        public ButtonsGEStruct Buttons
-        {
-            get { return this._buttons; }
-            set { this._buttons = value ?? new ButtonsGEStruct(); }
-        }
-
-        #endregion [Properties]
     }
 
     /// <summary>
