@@ -12,7 +12,6 @@ using SYREDOR.MBServer;
 using SYREDOR.MRUNIVERSAL;
 using SYREDOR.MRUNIVERSAL.Configuration;
 using SYREDOR.MRUNIVERSAL.Configuration.Structures;
-using SYREDOR.MRUNIVERSAL.Properties;
 using Unicon.Common.Connection;
 using FileSharingForm = SYREDOR.MRUNIVERSAL.FileSharingService.FileSharingForm;
 using Xunit;
@@ -63,7 +62,7 @@ namespace SYREDOR.Tests
                 Assert.Equal("Записать конфигурацию KRZA761 №1? \nВ устройство будет записан IP-адрес: 192.168.0.77!", Write(form));
                 Assert.Equal(77, this.Read(IP + 7, 1)[0]);
                 Assert.True(this.Coil(3328));
-                Ui.WaitFor(() => this.Read(0x3000, 2).SequenceEqual(new ushort[] { 1, 20 }), () => "relay 1 written");
+                Ui.WaitFor(() => this.Read(0x3000, 4).SequenceEqual(new ushort[] { 1, 20, 2, 30 }), () => "relay 1 written, relay 2 kept");
             });
         }
 
@@ -103,20 +102,36 @@ namespace SYREDOR.Tests
         }
 
         /// <summary>
-        /// All groups (MrUniversalGroup with Group3 gives the same file: left out)
+        /// "Сохранить в HTML" (in the visible button row), the group chosen in ExportChoseGroup, the
+        /// file named in the save dialog
         /// </summary>
         [Theory]
-        [InlineData(false, "601 602 603 604 605 606")]
-        [InlineData(true, "603")]
-        public void J10d_HtmlHoldsAllGroupsOrTheChosenOne(bool oneGroup, string values)
+        [InlineData(0, "601 602 603 604 605 606")]
+        [InlineData(3, "603")]
+        public void J10d_HtmlHoldsAllGroupsOrTheChosenOne(int group, string values)
         {
             With(Open(Offline("MR761", "3.16"), true), (form, path) =>
             {
-                var structure = Ui.Field<ConfigurationStructVers316>(form, "_currentSetpointsStructVers316");
-                structure.Group3 = oneGroup;
-                HtmlExport.Export(oneGroup ? Resources.MrUniversalGroup : Resources.MrUniversalAll, path, structure);
+                Assert.True(Ui.Run(() => Ui.Field<Panel>(form, "_buttonsPanel").ClientRectangle.Contains(Ui.Field<Button>(form, "_saveToXmlButton").Bounds)));
+                Ui.Post(() => Ui.Field<Button>(form, "_saveToXmlButton").PerformClick());
+                ExportChoseGroup choice = Ui.WaitForm<ExportChoseGroup>();
+                Ui.Run(() =>
+                {
+                    Ui.Field<ComboBox>(choice, "_groupComboBox").SelectedIndex = group;
+                    choice.DialogResult = DialogResult.OK;
+                });
+                Form save = null;
+                Ui.WaitFor(() => (save = Ui.Run(() => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible))) != null, () => "the save dialog");
+                Ui.Run(() =>
+                {
+                    var dialog = Ui.Field<CommonDialog>(save, "owner");
+                    Ui.Field<ComboBox>(dialog, "fileNameComboBox").Text = path + ".html";
+                    Ui.Field<Button>(dialog, "openSaveButton").PerformClick();
+                });
+                WaitStatus(form, "Файл " + path + ".html сохранен");
 
-                string html = File.ReadAllText(path);
+                string html = File.ReadAllText(path + ".html");
+                File.Delete(path + ".html");
                 Assert.Contains("<html>", html);
                 Assert.Equal(values, string.Join(" ", Regex.Matches(html, @"<td>Iттл_А</td>\s*<td>(\d+)</td>").Cast<Match>().Select(m => m.Groups[1].Value)));
             });
@@ -164,6 +179,10 @@ namespace SYREDOR.Tests
 
                 Ui.Run(() => Ui.Field<CheckBox>(form, "_resistCheck").Checked = false);
                 Assert.Equal("2.0000", Ui.Run(() => Ui.Field<TextBox[]>(form, "_second")[0].Text));
+
+                Ui.Run(() => Ui.Field<CheckBox>(form, "_resistCheck").Checked = true);
+                Click(form, "_clearSetpointBtn");
+                Assert.Equal("0.0000", Ui.Run(() => Ui.Field<TextBox[]>(form, "_primary")[0].Text));
             });
         }
 
@@ -181,6 +200,7 @@ namespace SYREDOR.Tests
                     Ui.Field<DataGridView>(form, "_lsAndDgv1Gr1")[1, 0].Value = "Да";
                     Ui.Field<ComboBox>(form, "_fButton1ComboBox").SelectedItem = "Команда 1";
                 });
+                Assert.True(Ui.Run(() => Ui.Field<Control>(form, "signaturesSignalsConfigControl").Enabled));
                 Write(form);
             });
             With(this.OpenRead(), (form, path) => Assert.Equal("Да Введено True Да Команда 1", Ui.Run(() => string.Join(" ",
@@ -337,6 +357,7 @@ namespace SYREDOR.Tests
                     probe.WriteMultipleRegisters(1, (ushort)(0x1000 + i), words.Skip(i).Take(100).ToArray());
                 }
                 probe.WriteMultipleRegisters(1, 0x0D10, new ushort[] { 0 });
+                probe.WriteMultipleRegisters(1, 0x3000, new ushort[] { 0, 0, 2, 30 });
                 probe.WriteSingleCoil(1, 3328, false);
             }
         }

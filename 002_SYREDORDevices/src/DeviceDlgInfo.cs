@@ -20,6 +20,11 @@ namespace SYREDOR.Devices
 
         public int PortNumber { get; set; }
 
+        /// <summary>
+        /// Скорость COM-порта, бод
+        /// </summary>
+        public int BaudeRate { get; set; } = 115200;
+
         public string Ip { get; set; } = "127.0.0.1";
 
         public int TcpPort { get; set; } = 502;

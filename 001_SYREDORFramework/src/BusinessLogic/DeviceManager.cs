@@ -66,6 +66,7 @@ namespace SYREDOR.Framework.BusinessLogic
                 if (info.ModbusType == ModbusType.RTU)
                 {
                     device.MB = new Modbus(RtuConnectionResolver.CreateRtuConnectionByPortNum(info.PortNumber));
+                    device.MB.RtuConnection.BaudeRate = info.BaudeRate;
                     device.MB.RtuConnection.Open();
                 }
                 else

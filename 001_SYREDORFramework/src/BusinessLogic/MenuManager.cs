@@ -496,6 +496,7 @@ namespace SYREDOR.Framework.BusinessLogic
                             currentDevice.MB.Dispose();
                             if (newDeviceDlgInfo.ModbusType == ModbusType.RTU)
                             {
+                                RtuConnectionResolver.CreateRtuConnectionByPortNum(newDeviceDlgInfo.PortNumber).BaudeRate = newDeviceDlgInfo.BaudeRate;
                                 currentDevice.MB.SetNewRtuConnection(
                                     RtuConnectionResolver.CreateRtuConnectionByPortNum(newDeviceDlgInfo.PortNumber));
                                 currentDevice.MB.SetModbusType(ModbusType.RTU);

@@ -36,6 +36,7 @@ namespace SYREDOR.Forms.DeviceConnectionForm
             this._linkTypeComboBox = new System.Windows.Forms.ComboBox();
             this._portLabel = new System.Windows.Forms.Label();
             this._portComboBox = new System.Windows.Forms.ComboBox();
+            this._baudeRateComboBox = new System.Windows.Forms.ComboBox();
             this._ipLabel = new System.Windows.Forms.Label();
             this._ipTextBox = new System.Windows.Forms.TextBox();
             this._tcpPortLabel = new System.Windows.Forms.Label();
@@ -85,6 +86,7 @@ namespace SYREDOR.Forms.DeviceConnectionForm
             this._connectionGroupBox.Controls.Add(this._linkTypeComboBox);
             this._connectionGroupBox.Controls.Add(this._portLabel);
             this._connectionGroupBox.Controls.Add(this._portComboBox);
+            this._connectionGroupBox.Controls.Add(this._baudeRateComboBox);
             this._connectionGroupBox.Controls.Add(this._ipLabel);
             this._connectionGroupBox.Controls.Add(this._ipTextBox);
             this._connectionGroupBox.Controls.Add(this._tcpPortLabel);
@@ -128,7 +130,7 @@ namespace SYREDOR.Forms.DeviceConnectionForm
             this._portLabel.Name = "_portLabel";
             this._portLabel.Size = new System.Drawing.Size(58, 13);
             this._portLabel.TabIndex = 2;
-            this._portLabel.Text = "COM-порт:";
+            this._portLabel.Text = "COM-порт, скорость:";
             // 
             // _portComboBox
             // 
@@ -136,8 +138,26 @@ namespace SYREDOR.Forms.DeviceConnectionForm
             this._portComboBox.FormattingEnabled = true;
             this._portComboBox.Location = new System.Drawing.Point(148, 52);
             this._portComboBox.Name = "_portComboBox";
-            this._portComboBox.Size = new System.Drawing.Size(148, 21);
+            this._portComboBox.Size = new System.Drawing.Size(70, 21);
             this._portComboBox.TabIndex = 3;
+            // 
+            // _baudeRateComboBox
+            // 
+            this._baudeRateComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this._baudeRateComboBox.FormattingEnabled = true;
+            this._baudeRateComboBox.Items.AddRange(new object[] {
+            9600,
+            19200,
+            38400,
+            57600,
+            115200,
+            230400,
+            460800,
+            921600});
+            this._baudeRateComboBox.Location = new System.Drawing.Point(222, 52);
+            this._baudeRateComboBox.Name = "_baudeRateComboBox";
+            this._baudeRateComboBox.Size = new System.Drawing.Size(74, 21);
+            this._baudeRateComboBox.TabIndex = 3;
             // 
             // _ipLabel
             // 
@@ -283,6 +303,7 @@ namespace SYREDOR.Forms.DeviceConnectionForm
         private System.Windows.Forms.ComboBox _linkTypeComboBox;
         private System.Windows.Forms.Label _portLabel;
         private System.Windows.Forms.ComboBox _portComboBox;
+        private System.Windows.Forms.ComboBox _baudeRateComboBox;
         private System.Windows.Forms.Label _ipLabel;
         private System.Windows.Forms.TextBox _ipTextBox;
         private System.Windows.Forms.Label _tcpPortLabel;

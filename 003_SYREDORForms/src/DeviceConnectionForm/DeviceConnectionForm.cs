@@ -9,7 +9,7 @@ namespace SYREDOR.Forms.DeviceConnectionForm
 {
     /// <summary>
     /// Диалог подключения устройства: номер устройства, режим (подключение или работа оффлайн),
-    /// тип связи, COM-порт, IP-адрес, TCP-порт и таймаут ответа.
+    /// тип связи, COM-порт и его скорость, IP-адрес, TCP-порт и таймаут ответа.
     /// </summary>
     public partial class DeviceConnectionForm : Form
     {
@@ -65,6 +65,7 @@ namespace SYREDOR.Forms.DeviceConnectionForm
             this.SelectPort(this._portNumbers.Count > 0 ? this._portNumbers[0] : 0);
             this._connectionModeCheckBox.Checked = gotoRegim;
             this._linkTypeComboBox.SelectedIndex = 0;
+            this._baudeRateComboBox.SelectedItem = new DeviceDlgInfo().BaudeRate;
             this.UpdateControlsState();
         }
         #endregion [Конструктор]
@@ -96,6 +97,7 @@ namespace SYREDOR.Forms.DeviceConnectionForm
                 PortNumber = this._portComboBox.SelectedIndex >= 0
                     ? this._portNumbers[this._portComboBox.SelectedIndex]
                     : current?.PortNumber ?? 0,
+                BaudeRate = (int)this._baudeRateComboBox.SelectedItem,
                 Ip = this._ipTextBox.Text.Trim(),
                 TcpPort = (int)this._tcpPortNumericUpDown.Value,
                 ReceiveTimeout = (int)this._timeoutNumericUpDown.Value
@@ -112,6 +114,7 @@ namespace SYREDOR.Forms.DeviceConnectionForm
             int linkIndex = Array.IndexOf(_linkTypes, info.ModbusType);
             this._linkTypeComboBox.SelectedIndex = linkIndex >= 0 ? linkIndex : 0;
             this.SelectPort(info.PortNumber);
+            this._baudeRateComboBox.SelectedItem = info.BaudeRate;
             this._ipTextBox.Text = info.Ip ?? string.Empty;
             this._tcpPortNumericUpDown.Value = Clamp(info.TcpPort, this._tcpPortNumericUpDown);
             this._timeoutNumericUpDown.Value = Clamp(info.ReceiveTimeout, this._timeoutNumericUpDown);
@@ -162,6 +165,7 @@ namespace SYREDOR.Forms.DeviceConnectionForm
             bool isRtu = this.SelectedLinkType == ModbusType.RTU;
             this._connectionGroupBox.Enabled = this._connectionModeCheckBox.Checked;
             this._portComboBox.Enabled = isRtu;
+            this._baudeRateComboBox.Enabled = isRtu;
             this._ipTextBox.Enabled = !isRtu;
             this._tcpPortNumericUpDown.Enabled = !isRtu;
         }

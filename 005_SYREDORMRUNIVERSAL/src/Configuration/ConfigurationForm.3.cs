@@ -122,23 +122,23 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
             switch ((Name: this._device.Info.Name, Version: this._version, DiskretsCount: this._device.Info.DiskretsCount))
             {
                 case var t when t.Name == "MR771" && t.Version >= 1.21:
-                    // When primary display is on, the secondary values read from the device are
-                    // converted to primary before the validator shows them.
+                    // The validator shows the secondary values first; when primary display is on,
+                    // they are then converted to primary.
+                    this._configurationValidator771Vers121.Set(this._currentSetpointsStruct771Vers121);
                     if (this._resistCheck.Checked) this.GetPrimaryResistValue();
                     this.resistanceDefTabCtr1.RefreshResistInfoTable();
-                    this._configurationValidator771Vers121.Set(this._currentSetpointsStruct771Vers121);
                     break;
 
                 case var t when t.Name == "MR771" && t.Version == 1.2:
+                    this._configurationValidator771Vers120.Set(this._currentSetpointsStruct771Vers120);
                     if (this._resistCheck.Checked) this.GetPrimaryResistValue();
                     this.resistanceDefTabCtr1.RefreshResistInfoTable();
-                    this._configurationValidator771Vers120.Set(this._currentSetpointsStruct771Vers120);
                     break;
 
                 case var t when t.Name == "MR771":
+                    this._configurationValidator771.Set(this._currentSetpointsStruct771);
                     if (this._resistCheck.Checked) this.GetPrimaryResistValue();
                     this.resistanceDefTabCtr1.RefreshResistInfoTable();
-                    this._configurationValidator771.Set(this._currentSetpointsStruct771);
                     break;
 
                 // The version 3.15 and 114-discrete cases for "MR761OBR" show no resistance table
@@ -163,20 +163,20 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
                 // between 3.15 and 3.16 falls to default, because this case and the next one test
                 // >= 3.16 and == 3.15.
                 case var t when t.Version >= 3.16:
+                    this._configurationValidatorVers316.Set(this._currentSetpointsStructVers316);
                     if (this._resistCheck.Checked) this.GetPrimaryResistValue();
                     this.resistanceDefTabCtr1.RefreshResistInfoTable();
-                    this._configurationValidatorVers316.Set(this._currentSetpointsStructVers316);
                     break;
 
                 case var t when t.Version == 3.15:
+                    this._configurationValidatorVers315.Set(this._currentSetpointsStructVers315);
                     if (this._resistCheck.Checked) this.GetPrimaryResistValue();
                     this.resistanceDefTabCtr1.RefreshResistInfoTable();
-                    this._configurationValidatorVers315.Set(this._currentSetpointsStructVers315);
                     break;
                 default:
+                    this._configurationValidator.Set(this._currentSetpointsStruct);
                     if (this._resistCheck.Checked) this.GetPrimaryResistValue();
                     this.resistanceDefTabCtr1.RefreshResistInfoTable();
-                    this._configurationValidator.Set(this._currentSetpointsStruct);
                     break;
             }
             this.UpdateAllTrees();
@@ -360,6 +360,7 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
         private void StartRead()
         {
             if (!_device.DeviceDlgInfo.IsConnectionMode) return;
+            this._device.Rele.LoadStruct();
             switch ((DeviceType: this._device.DeviceType, Version: this._version, DiskretsCount: this._device.Info.DiskretsCount))
             {
                 case var t when t.DeviceType == "MR771" && t.Version >= 1.21:

@@ -235,25 +235,25 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
             this._buttonsPanel.Dock = DockStyle.Bottom;
             this._buttonsPanel.Size = new Size(900, 32);
             this._readConfigBut.Text = "Прочитать из устройства";
-            this._readConfigBut.Size = new Size(124, 25);
+            this._readConfigBut.Size = new Size(122, 25);
             this._readConfigBut.Click += new System.EventHandler(this._readConfigBut_Click);
             this._writeConfigBut.Text = "Записать в устройство";
-            this._writeConfigBut.Size = new Size(124, 25);
+            this._writeConfigBut.Size = new Size(122, 25);
             this._writeConfigBut.Click += new System.EventHandler(this._writeConfigBut_Click);
             this._resetSetpointsButton.Text = "Сбросить уставки";
-            this._resetSetpointsButton.Size = new Size(124, 25);
+            this._resetSetpointsButton.Size = new Size(122, 25);
             this._resetSetpointsButton.Click += new System.EventHandler(this._resetSetpointsButton_Click);
             this._clearSetpointBtn.Text = "Обнулить уставки";
-            this._clearSetpointBtn.Size = new Size(124, 25);
+            this._clearSetpointBtn.Size = new Size(122, 25);
             this._clearSetpointBtn.Click += new System.EventHandler(this._clearSetpointBtn_Click);
             this._loadConfigBut.Text = "Загрузить из файла";
-            this._loadConfigBut.Size = new Size(124, 25);
+            this._loadConfigBut.Size = new Size(122, 25);
             this._loadConfigBut.Click += new System.EventHandler(this._loadConfigBut_Click);
             this._saveConfigBut.Text = "Сохранить в файл";
-            this._saveConfigBut.Size = new Size(124, 25);
+            this._saveConfigBut.Size = new Size(122, 25);
             this._saveConfigBut.Click += new System.EventHandler(this._saveConfigBut_Click);
             this._saveToXmlButton.Text = "Сохранить в HTML";
-            this._saveToXmlButton.Size = new Size(124, 25);
+            this._saveToXmlButton.Size = new Size(122, 25);
             this._saveToXmlButton.Click += new System.EventHandler(this._saveToXmlButton_Click);
             this._statusStrip.Items.AddRange(new ToolStripItem[] {
             this._statusLabel,

@@ -404,7 +404,6 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
             this.signaturesSignalsConfigControl.FillSignaturesSignalsDgv(this.signaturesSignalsConfigControl.SignalsList, Strings.DefaultSignaturesSignals.Values.ToList());
             this.signaturesOscControl.Messages = Strings.DefaultSignaturesForOsc;
             this.signaturesOscControl.FillSignaturesSignalsDgv(Strings.DefaultSignaturesForOsc, this._device.Info.DiskretsCount - 2, null);
-            this.ChangeEnabledSignaturesControl();
         }
 
         /// <summary>

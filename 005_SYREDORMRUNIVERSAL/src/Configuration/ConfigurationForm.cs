@@ -49,6 +49,7 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
             this.InitSignaturesControl();
             // Once all relays have been written, the confirmation bit is set; failure in one relay
             // skips that step and only reports the error.
+            _device.Rele.AllReadOk += HandlerHelper.CreateReadArrayHandler(this, () => this._releValidator.Set(_device.Rele.Value));
             _device.Rele.AllWriteOk += HandlerHelper.CreateReadArrayHandler(this, this.SetBitForRele);
             _device.Rele.WriteOk += HandlerHelper.CreateHandler(this, () => _progressBar.PerformStep());
             _device.Rele.AllWriteFail += HandlerHelper.CreateReadArrayHandler(this, () =>
