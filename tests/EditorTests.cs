@@ -35,6 +35,7 @@ public class EditorTests
     [Fact]
     public void J12_WriteStoresArchiveInputsBitAndReadsBack()
     {
+        Strings.InitDeviceInfo(new DeviceInfo()); // no form has filled the lists: the editor fills them
         using (var probe = this.Probe())
         {
             probe.WriteMultipleRegisters(1, 0x3100, new ushort[96]);
@@ -50,17 +51,17 @@ public class EditorTests
             Assert.Equal("Схема записана", Status(form));
             Assert.True(File.Exists(this.Stored("GraphicsArch.bin")));
             var inputs = new ushort[96];
-            (inputs[0], inputs[1], inputs[3], inputs[64], inputs[72]) = (5, 2, 7, 1 << 2 | 2 << 10, 1);
+            (inputs[0], inputs[1], inputs[3], inputs[64], inputs[72]) = (43, 2, 7, 1 << 2 | 2 << 10, 1);
             using (var probe = this.Probe())
             {
                 Assert.Equal(inputs, probe.ReadHoldingRegisters(1, 0x3100, 96));
                 Assert.Equal(1, ((byte[])Call(probe, "Exchange", (byte)1, new byte[] { 1, 0x0D, 0, 0, 1 }))[2]);
             }
 
-            Ui.Run(() => diagram.Shapes.Clear());
+            Ui.Run(() => { diagram.Shapes.Clear(); form.CurrentDisplay.Select(); });
             Ui.Run(() => Click(form, "_readSchemeFromDevice"));
             Ui.WaitFor(() => Status(form).EndsWith("завершено"), () => "the read");
-            Assert.Equal(written.Replace("Схема 1,", ""), Ui.Run(() => Shown(form)));
+            Assert.Equal(written, Ui.Run(() => Shown(form)));
         });
     }
 
@@ -157,7 +158,7 @@ public class EditorTests
     // the editor of a connected MR761 3.16 (a stand-in with a file store)
     private void With(Action<DiagramDesignerMainForm> test)
     {
-        var device = new K_RZA_Universal { DeviceNumber = 1, MB = this.Probe(), IsConnect = true, Info = { Name = "MR761", Version = "3.16", HaveGraphicEditor = true }, DeviceDlgInfo = { IsConnectionMode = true } };
+        var device = new K_RZA_Universal { DeviceNumber = 1, MB = this.Probe(), IsConnect = true, Info = { Name = "MR761", Version = "3.16", Plant = "T8N4D40R35", HaveGraphicEditor = true }, DeviceDlgInfo = { IsConnectionMode = true } };
         var form = Ui.Run(() => new DiagramDesignerMainForm(device));
         try
         {
@@ -171,19 +172,17 @@ public class EditorTests
         }
     }
 
-    // a diagram made as the editor does, selected; default: a text with a list (inputs 0, 1; analog
-    // Ia), a list of three (input 2 unused, 3 to 5)
-    private static Diagram Scheme(Form form, params Shape[] shapes) => Ui.Run(() =>
+    // shapes on the editor's diagram; default: a text with a list (inputs 0 (ВЛС3), 1; analog Ia), a
+    // list of three (input 2 unused, 3 to 5)
+    private static Diagram Scheme(DiagramDesignerMainForm form, params Shape[] shapes) => Ui.Run(() =>
     {
-        var diagram = new Diagram("Проверка");
-        Ui.Field<Project>(form, "_project").ExecuteCommand(new CreateDiagramCommand(diagram));
+        Diagram diagram = form.CurrentDisplay.Diagram;
         var (b, r) = (Bases, RelaysSignals);
         foreach (Shape s in shapes.Length > 0 ? shapes : new Shape[]
         {
-            new TextCompositeBase { Name = "T", WithList = true, AnalogSignal = "Ia", DiscretFirst = r[5], BaseSecond = b[1], DiscretSecond = Faults[2] },
+            new TextCompositeBase { Name = "T", WithList = true, AnalogSignal = "Ia", DiscretFirst = "ВЛС3", BaseSecond = b[1], DiscretSecond = Faults[2] },
             new ListBase { Name = "L", Bases = new[] { b[0], b[0], b[2] }, Signals = new[] { r[7], r[0], r[0] } }
         }) diagram.Shapes.Add(s);
-        Ui.Field<TabControl>(form, "displayTabControl").SelectedIndex = 1;
         return diagram;
     });
 

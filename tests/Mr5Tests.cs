@@ -88,6 +88,7 @@ namespace SYREDOR.Tests
                 Assert.Equal(data, File.ReadAllBytes(Path.Combine(this._standIns.Files, "data.bin")));
                 Assert.Equal("Файл прочитан (1000 байт)", Do("_readButton", "data.bin", copy));
                 Assert.Equal(data, File.ReadAllBytes(copy));
+                Assert.StartsWith("Не удалось записать локальный файл", Do("_readButton", "data.bin", ""));
                 Assert.Equal(FileDriver.OPERATION_OK, Do("_deleteButton", "data.bin", copy));
                 Assert.False(File.Exists(Path.Combine(this._standIns.Files, "data.bin")));
                 Assert.Equal(FileDriver.FILE_NOT_FOUND, Do("_readButton", "data.bin", copy));

@@ -67,7 +67,7 @@ namespace SYREDOR.DeviceSimulator
                         return Status(answer, 2);
                 }
             }
-            catch (IOException e)
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
             {
                 PutBytes(answer, Encoding.ASCII.GetBytes(e.Message).Take(PART_BYTES).ToArray());
                 return Status(answer, 2);

@@ -45,8 +45,15 @@ namespace SYREDOR.Forms.FileSharing
             {
                 if (message == FileDriver.OPERATION_OK)
                 {
-                    File.WriteAllBytes(localFile, bytes);
-                    message = string.Format("Файл прочитан ({0} байт)", bytes.Length);
+                    try
+                    {
+                        File.WriteAllBytes(localFile, bytes);
+                        message = string.Format("Файл прочитан ({0} байт)", bytes.Length);
+                    }
+                    catch (Exception e)
+                    {
+                        message = "Не удалось записать локальный файл: " + e.Message;
+                    }
                 }
                 this.End(message);
             }, this._deviceFileTextBox.Text));

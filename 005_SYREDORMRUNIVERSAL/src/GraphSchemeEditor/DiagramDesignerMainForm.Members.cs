@@ -67,6 +67,7 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor
 		public DiagramDesignerMainForm(K_RZA_Universal device) : this()
 		{
 			this._device = device;
+			this._device.InitDefaultList();
 			this._elementsGE = device.ElementsGE;
 			this._elementsGE.AllWriteOk += this.OnElementsWriteOk;
 			this._elementsGE.AllWriteFail += this.OnElementsWriteFail;
@@ -130,6 +131,9 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor
 		{
 			DisplayTabPage page = this.FindDisplayTabPage(diagram);
 			if (page == null) return;
+			// The tab control takes the form's active control first: a removed page that holds it
+			// leaves the tab control reading a selected page it no longer has
+			this.ActiveControl = this.displayTabControl;
 			this.displayTabControl.TabPages.Remove(page);
 			page.Dispose();
 			this.displaysTabControl_SelectedIndexChanged(this, EventArgs.Empty);
