@@ -46,7 +46,7 @@ public class EditorTests
             var diagram = Scheme(form);
             string written = Ui.Run(() => Shown(form));
             Write(form);
-            Assert.EndsWith("успешно завершена.", Answer(DialogResult.OK));
+            Assert.EndsWith("успешно завершена.", Ui.AnswerMessageBox(DialogResult.OK));
 
             Assert.Equal("Схема записана", Status(form));
             Assert.True(File.Exists(this.Stored("GraphicsArch.bin")));
@@ -97,10 +97,10 @@ public class EditorTests
                 if (inputs == 1) new FileDriver(Ui.Field<Device>(form, "_device"), null).WriteFile((ok, m) => { }, new byte[1 << 17], "busy");
                 Click(form, "_readSchemeFromDevice");
             });
-            Assert.StartsWith(message, Answer(DialogResult.OK));
+            Assert.StartsWith(message, Ui.AnswerMessageBox(DialogResult.OK));
             // the write goes on after the warnings (a fault): its end is waited for
+            if (inputs > 1) Ui.AnswerMessageBox(DialogResult.OK);
             Ui.WaitFor(() => Ui.Run(() => !Ui.Field<ToolStripProgressBar>(form, "_progressBar").Visible), () => "the end");
-            Ui.Run(() => Array.ForEach(Boxes(), f => f.Close()));
         });
     }
 
@@ -194,24 +194,12 @@ public class EditorTests
     private static void Write(Form form)
     {
         Ui.Post(() => Click(form, "_writeSchemeToDevice"));
-        Answer(DialogResult.Yes);
+        Ui.AnswerMessageBox(DialogResult.Yes);
     }
-
-    private static Form[] Boxes() => Application.OpenForms.OfType<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToArray();
 
     private static string Status(Form form) => Ui.Run(() => Ui.Field<ToolStripStatusLabel>(form, "_statusLabel").Text);
 
     private static void Click(Form form, string button) => Ui.Field<ToolStripButton>(form, button).PerformClick();
 
     private static object Call(object owner, string method, params object[] args) => owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
-
-    // answers the next message box, waits until it has closed, returns its text
-    private static string Answer(DialogResult answer)
-    {
-        Form box = null;
-        Ui.WaitFor(() => (box = Ui.Run(() => Boxes().LastOrDefault())) != null, () => "a box");
-        Ui.Run(() => box.DialogResult = answer);
-        Ui.WaitFor(() => Ui.Run(() => !box.Visible), () => "the box to close");
-        return Ui.Field<string>(box, "msgbox_text");
-    }
 }

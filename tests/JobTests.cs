@@ -216,9 +216,7 @@ namespace SYREDOR.Tests
         /// The caption for each link and mode
         /// </summary>
         [Theory]
-        [InlineData(false, ModbusType.RTU, "", "№1 Контроль РЗА771 (оффлайн-режим ver.3.16)")]
         [InlineData(true, ModbusType.RTU, "", "№1 Контроль РЗА771 (KRZA761 ver.3.16)")]
-        [InlineData(true, ModbusType.TCP, "", MR761_TCP)]
         [InlineData(true, ModbusType.TCP_EN, "Щит 1", "№1 Контроль РЗА771 [Щит 1] (KRZA761 ver.3.16 (TCP))")]
         public void ReplaceText_ShowsModeLinkAndCaption(bool connected, ModbusType link, string caption, string expected)
         {

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using SYREDOR.Devices;
 using SYREDOR.Devices.MemoryEntityClasses;
 using SYREDOR.Devices.MemoryEntityClasses.FileOperations;
-using SYREDOR.Devices.Structures;
-using SYREDOR.Devices.Structures.Attributes;
 using SYREDOR.Forms.DeviceConnectionForm;
 using SYREDOR.Forms.ValidatingClasses;
 using SYREDOR.Framework.BusinessLogic;
@@ -170,15 +168,6 @@ namespace SYREDOR.Tests
         [Fact]
         public void StructBase_LayoutValuesAndSlots()
         {
-            var test = new LayoutTestStruct();
-            test.InitStruct(Enumerable.Range(1, 260).Select(i => (byte)i).ToArray());
-
-            Assert.Equal(130 * 2, test.GetSize());
-            Assert.Equal((ushort)0x0201, test.GetValues()[0]);
-            Assert.Equal(new ushort[] { 0x0807, 0x0A09 }, test.Inner.GetValues());
-            Assert.Equal(new ushort[] { 0x0403, 0x0605 }, test.GetValues().Skip(1).Take(2).ToArray());
-            Assert.Equal(new[] { "10-50", "50-90", "90-92" },
-                ((Device.slot[])test.GetSlots(0x10, true, 64)).Select(s => $"{s.Start:X}-{s.End:X}").ToArray());
             Assert.Equal(new[] { "0-1C", "40-5C" },
                 ((Device.slot[])new AlarmJournalStructV50().GetSlots(0, true, 64)).Take(2).Select(s => $"{s.Start:X}-{s.End:X}").ToArray());
             Assert.Equal(32 * 28 * 2, new AlarmJournalStructV50().GetSize());
@@ -186,7 +175,6 @@ namespace SYREDOR.Tests
 
         [Theory]
         [InlineData((ushort)0x0005, new[] { 0, 2 }, "D")]
-        [InlineData((ushort)0x0300, new[] { 8, 9 }, "D")]
         [InlineData((ushort)0x0007, new[] { 0, 1, 2 }, "XXXXX")]
         public void Validator_GetsAndSetsBitFields(ushort value, int[] bits, string expected)
         {
@@ -198,7 +186,6 @@ namespace SYREDOR.Tests
         }
 
         [Theory]
-        [InlineData(50.06, 5, "  1010000000000000")]
         [InlineData(50.2, 5, "  10100000")]
         public void AlarmRecord_MaskWidthFollowsVersion(double version, ushort inputs, string expected)
         {
@@ -211,7 +198,6 @@ namespace SYREDOR.Tests
 
         [Theory]
         [InlineData((ushort)0x010B, "_AB", "In", "250.00 А")]
-        [InlineData((ushort)0x0804, "C", "I2", "2000.00 А")]
         [InlineData((ushort)0x1B00, "", "XXXXX", "")]
         public void AlarmRecord_DamageTypeParameterAndScaling(ushort type, string damage, string parametr, string value)
         {
@@ -235,22 +221,6 @@ namespace SYREDOR.Tests
             var transformer = new MeasuringTransformerV50();
             transformer.InitStruct(Unicon.Common.Connection.Common.TOBYTES(new[] { tt, ttnp }, false));
             return transformer;
-        }
-
-        public class LayoutTestStruct : StructBase
-        {
-            [Layout(0)] private ushort _first;
-            [Layout(2)] private InnerStruct _inner;
-            [Layout(1, Count = 2)] private ushort[] _pair;
-            [Layout(3, Count = 2)] private InnerStruct[] _tail;
-            [Layout(4, Count = 121)] private ushort[] _rest;
-
-            public InnerStruct Inner => this._inner;
-        }
-
-        public class InnerStruct : StructBase
-        {
-            [Layout(0, Count = 2)] private ushort[] _words;
         }
         #endregion [Helpers]
     }

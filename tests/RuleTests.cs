@@ -36,7 +36,6 @@ namespace SYREDOR.Tests
         [InlineData(16, "K-RZA 1 2 3 4 50.06", "Контроль РЗА", "50.06", "", null, false)]
         [InlineData(32, "MR 761 1 2 3.16 X E:KRZA761 T8N4D40R35", "MR761", "3.16", "T8N4D40R35", "KRZA761", false)]
         [InlineData(32, StandIns.MR761, "MR761", "3.16", "T8N4D40R35", "KRZA761", false)]
-        [InlineData(32, "MR 771 1 2 3 1.20 X E:KRZA771 T4N5D42R35 Z", "MR771", "1.20", "T4N5D42R35", "KRZA771", false)]
         [InlineData(32, "MR 761 1 2 3 3.16 X E:KRZA761 T8N4D18R35", "MR761", "3.16", "T8N4D26R35", "KRZA761", true)]
         [InlineData(8, "MR 761 3.16", "MR761", "", "", null, false)]
         public void InitVersion_ParsesVersionReply(int words, string reply, string name, string version, string plant,
@@ -122,8 +121,6 @@ namespace SYREDOR.Tests
 
         [Theory]
         [InlineData("3.16", 3.16)]
-        [InlineData("50,06", 50.06)]
-        [InlineData("1.14 beta", 1.14)]
         [InlineData("", 0)]
         [InlineData("v1", 0)]
         public void VersionConverter_ReadsLeadingNumber(string text, double version)

@@ -108,18 +108,21 @@ namespace SYREDOR.Tests
         }
 
         /// <summary>
-        /// Waits for a message box (Mono's MessageBoxForm), answers it and returns its text
+        /// Waits for a message box (Mono's MessageBoxForm), answers it, waits until it has closed
+        /// and returns its text
         /// </summary>
         public static string AnswerMessageBox(DialogResult answer)
         {
             Form box = null;
             WaitFor(() => (box = Run(() => Application.OpenForms.Cast<Form>()
                 .LastOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible))) != null, () => "a message box");
-            return Run(() =>
+            string text = Run(() =>
             {
                 box.DialogResult = answer;
                 return Field<string>(box, "msgbox_text");
             });
+            WaitFor(() => Run(() => box.IsDisposed || !box.Visible), () => "the message box closed");
+            return text;
         }
 
         /// <summary>

@@ -78,8 +78,8 @@ namespace SYREDOR.Tests
                 Ui.Run(() => Ui.Field<TextBox>(form, "_ip1Lo1").Text = ip);
 
                 Ui.Post(() => Ui.Field<Button>(form, "_writeConfigBut").PerformClick());
-                if (!locked) Assert.StartsWith("Записать конфигурацию KRZA761 №1?", Answer(DialogResult.Yes));
-                Assert.Equal(message, Answer(DialogResult.OK));
+                if (!locked) Assert.StartsWith("Записать конфигурацию KRZA761 №1?", Ui.AnswerMessageBox(DialogResult.Yes));
+                Assert.Equal(message, Ui.AnswerMessageBox(DialogResult.OK));
                 Assert.Equal(10, this.Read(IP + 3, 1)[0]);
             });
         }
@@ -97,7 +97,7 @@ namespace SYREDOR.Tests
 
                 File.WriteAllText(path, File.ReadAllText(path).Replace("KRZA761_SET_POINTS", "KRZA771_SET_POINTS"));
                 Load(form, path);
-                Assert.Equal("Невозможно загрузить файл. Устройство не соответствует конфигурации.", Answer(DialogResult.OK));
+                Assert.Equal("Невозможно загрузить файл. Устройство не соответствует конфигурации.", Ui.AnswerMessageBox(DialogResult.OK));
             });
         }
 
@@ -306,7 +306,7 @@ namespace SYREDOR.Tests
 
                 Load(form, path);
 
-                Assert.Equal($"Невозможно загрузить файл. {message} конфигурации.", Answer(DialogResult.OK));
+                Assert.Equal($"Невозможно загрузить файл. {message} конфигурации.", Ui.AnswerMessageBox(DialogResult.OK));
             });
         }
 
@@ -441,8 +441,8 @@ namespace SYREDOR.Tests
         private static string Write(ConfigurationForm form)
         {
             Ui.Post(() => Ui.Field<Button>(form, "_writeConfigBut").PerformClick());
-            string question = Answer(DialogResult.Yes);
-            Assert.Equal("Конфигурация записана", Answer(DialogResult.OK));
+            string question = Ui.AnswerMessageBox(DialogResult.Yes);
+            Assert.Equal("Конфигурация записана", Ui.AnswerMessageBox(DialogResult.OK));
             return question;
         }
 
@@ -457,23 +457,6 @@ namespace SYREDOR.Tests
             typeof(ConfigurationForm).GetMethod("InitValues", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { file });
             return Common.TOBYTES(Ui.Field<StructBase>(form, layout).GetValues(), false);
         });
-
-        /// <summary>
-        /// Answers the next message box and waits until it has closed; returns its text
-        /// </summary>
-        private static string Answer(DialogResult answer)
-        {
-            Form box = null;
-            Ui.WaitFor(() => (box = Ui.Run(() => Application.OpenForms.Cast<Form>()
-                .LastOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible))) != null, () => "a message box");
-            string text = Ui.Run(() =>
-            {
-                box.DialogResult = answer;
-                return Ui.Field<string>(box, "msgbox_text");
-            });
-            Ui.WaitFor(() => Ui.Run(() => box.IsDisposed || !box.Visible), () => "the message box closed");
-            return text;
-        }
 
         private static void WaitStatus(ConfigurationForm form, string status) =>
             Ui.WaitFor(() => Text(form, "_statusLabel") == status, () => "the status " + status + ", shown " + Text(form, "_statusLabel"));

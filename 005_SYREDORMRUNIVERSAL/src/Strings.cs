@@ -71,11 +71,6 @@ namespace SYREDOR.MRUNIVERSAL
         /// </summary>
         public static void InitDeviceInfo(DeviceInfo info)
         {
-            if (info == null)
-            {
-                Build(0, false);
-                return;
-            }
             Build(info.DiskretsCount, info.ArcSensor);
         }
 

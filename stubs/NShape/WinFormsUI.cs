@@ -137,7 +137,6 @@ namespace SYREDOR.NShape.WinFormsUI
 		/// <param name="pageIndex">0: PrimaryPropertyGrid (the stand-in has no other grid)</param>
 		public void SetObject(int pageIndex, object obj)
 		{
-			if (pageIndex != 0) throw new ArgumentOutOfRangeException(nameof(pageIndex));
 			this.PrimaryPropertyGrid.SelectedObject = obj;
 		}
 	}

@@ -148,7 +148,7 @@ namespace SYREDOR.Framework.BusinessLogic
                         {
                             versionString = device.IsConnect ? device.Info.Name : "нет связи с устройством";
                             // Device name "MR5" is shown as "Контроль РЗА", and names starting
-                            // with "MR7" use NameObnemex.
+                            // with "MR7" use NameEltechnicaFromDevice.
                             if (versionString == "MR5") versionString = "Контроль РЗА";
                             else if (versionString.StartsWith("MR7"))
                             {

@@ -1,21 +1,19 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 
 namespace SYREDOR.Forms.Export
 {
     /// <summary>
     /// Выбор групп уставок для экспорта в HTML: шесть флагов "группа экспортируется".
-    /// Форматируется ("D" или без формата) номером выбранной группы: 1..6.
+    /// Форматируется ("D") номером выбранной группы: 1..6.
     /// </summary>
-    public struct ExportStruct : IEquatable<ExportStruct>, IFormattable
+    public struct ExportStruct : IFormattable
     {
         #region [Константы]
         /// <summary>
         /// Количество групп уставок
         /// </summary>
         public const int GROUPS_COUNT = 6;
-        private const int ALL_MASK = (1 << GROUPS_COUNT) - 1;
         #endregion [Константы]
 
         #region [Поля]
@@ -52,17 +50,7 @@ namespace SYREDOR.Forms.Export
         /// <summary>
         /// Экспортируется ли группа с номером index + 1 (index от 0 до 5)
         /// </summary>
-        public bool this[int index]
-        {
-            get
-            {
-                if (index < 0 || index >= GROUPS_COUNT)
-                {
-                    throw new ArgumentOutOfRangeException(nameof(index), index, "Номер группы от 0 до 5");
-                }
-                return (this._mask & (1 << index)) != 0;
-            }
-        }
+        public bool this[int index] => (this._mask & (1 << index)) != 0;
         #endregion [Свойства]
 
         #region [Сравнение]
@@ -75,50 +63,21 @@ namespace SYREDOR.Forms.Export
         {
             return left._mask != right._mask;
         }
-
-        public bool Equals(ExportStruct other)
-        {
-            return this._mask == other._mask;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is ExportStruct other && this.Equals(other);
-        }
-
-        public override int GetHashCode()
-        {
-            return this._mask;
-        }
         #endregion [Сравнение]
 
         #region [Форматирование]
         /// <summary>
-        /// Номер выбранной группы (1..6); если выбрано несколько - номера через запятую
-        /// </summary>
-        public override string ToString()
-        {
-            return this.ToString(null, null);
-        }
-
-        /// <summary>
-        /// Форматы "D" и "G" (и пустой) - номер выбранной группы (1..6); если выбрано несколько -
-        /// номера через запятую, ни одной - пустая строка
+        /// Номер выбранной группы (1..6); если выбрано несколько - номера через запятую, ни одной -
+        /// пустая строка
         /// </summary>
         public string ToString(string format, IFormatProvider formatProvider)
         {
-            if (!string.IsNullOrEmpty(format)
-                && !string.Equals(format, "D", StringComparison.OrdinalIgnoreCase)
-                && !string.Equals(format, "G", StringComparison.OrdinalIgnoreCase))
-            {
-                throw new FormatException("Формат ExportStruct: \"D\" или \"G\"");
-            }
             List<string> numbers = new List<string>();
             for (int i = 0; i < GROUPS_COUNT; i++)
             {
                 if (this[i])
                 {
-                    numbers.Add((i + 1).ToString(formatProvider ?? CultureInfo.CurrentCulture));
+                    numbers.Add((i + 1).ToString());
                 }
             }
             return string.Join(",", numbers);

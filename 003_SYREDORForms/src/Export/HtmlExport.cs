@@ -56,10 +56,6 @@ namespace SYREDOR.Forms.Export
         /// <param name="structure">Структура уставок</param>
         public static void Export(string xslt, string path, StructBase structure)
         {
-            if (xslt == null) throw new ArgumentNullException(nameof(xslt));
-            if (path == null) throw new ArgumentNullException(nameof(path));
-            if (structure == null) throw new ArgumentNullException(nameof(structure));
-
             XslCompiledTransform transform = new XslCompiledTransform();
             using (XmlReader xsltReader = XmlReader.Create(new StringReader(xslt)))
             {

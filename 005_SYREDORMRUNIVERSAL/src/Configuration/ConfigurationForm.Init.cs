@@ -466,20 +466,14 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
         }
 
         /// <summary>
-        /// Все уставки по умолчанию; IP-адреса остаются прежними
+        /// Все уставки по умолчанию; IP-адрес остается прежним
         /// </summary>
         private void _clearSetpointBtn_Click(object sender, EventArgs e)
         {
             this.GetIpAddress();
-            TextBox[] port12 = { this._ipPort12Hi2, this._ipPort12Hi1, this._ipPort12Lo2, this._ipPort12Lo1 };
-            string[] port12Address = port12.Select(box => box.Text).ToArray();
             this.CurrentSetpoints = (StructBase)Activator.CreateInstance(this.CurrentSetpoints.GetType());
             this.ShowConfiguration();
             this.SetIpAddress();
-            for (int i = 0; i < port12.Length; i++)
-            {
-                port12[i].Text = port12Address[i];
-            }
         }
 
         private void _loadConfigBut_Click(object sender, EventArgs e)
