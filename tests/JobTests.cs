@@ -144,6 +144,41 @@ namespace SYREDOR.Tests
             }
         }
 
+        /// <summary>
+        /// A device that does not answer and the offline question declined: its link is closed
+        /// </summary>
+        [Fact]
+        public void MrClick_OfflineDeclined_ClosesTheLink()
+        {
+            var relay = new Relay(this._standIns.Tcp);
+            Ui.Post(MenuManager.MrClick);
+            FillConnection(Ui.WaitForm<DeviceConnectionForm>(), 2, ModbusType.TCP, relay.Port, 300);
+
+            Assert.Equal("Не удалось подключиться к устройству! \nПодключиться оффлайн?", Ui.AnswerMessageBox(DialogResult.No));
+            Ui.WaitFor(() => relay.Closed, () => "the link closed");
+            Assert.Null(Ui.NodeText(n => n.Tag is Device));
+        }
+
+        /// <summary>
+        /// A device added while another device's version answer shows its message: neither waits
+        /// for the other
+        /// </summary>
+        [Fact]
+        public void AddDevice_WhileAnotherDevicesVersionMessageIsOpen()
+        {
+            var device = new K_RZA_Universal { Info = { Name = "MR761", Version = "3.15" } };
+            Ui.Run(() => TreeManager.AddDeviceNode(device, null, true));
+            Click(TreeManager.GetDeviceNode(device), "Подключиться");
+            FillConnection(Ui.WaitForm<DeviceConnectionForm>(), 1, ModbusType.TCP, this._standIns.Tcp);
+            Ui.WaitFor(() => Ui.Run(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm")),
+                () => "the version message");
+
+            Ui.Run(() => TreeManager.AddDeviceNode(new K_RZA_Universal { Info = { Name = "MR761", Version = "3.16" } }, null, true));
+            Assert.Equal("Для устройства 1 версия не совпадает. Будет загружена версия из устройства", Ui.AnswerMessageBox(DialogResult.OK));
+            Assert.Equal("Подключенное устройство №1 ", Ui.AnswerMessageBox(DialogResult.OK));
+            WaitCaption(n => n.Tag == device, MR761_TCP);
+        }
+
         [Fact]
         public void J5_DeviceMenuConnectsCaptionsLogsAndDeletes()
         {
@@ -153,6 +188,9 @@ namespace SYREDOR.Tests
             Assert.DoesNotContain("Отключиться", MenuTexts(node));
 
             Click(node, "Включить логгирование");
+            Click(node, "Подключиться");
+            FillConnection(Ui.WaitForm<DeviceConnectionForm>(), 1, ModbusType.TCP, 1);
+            Assert.Equal("Не удалось подключиться к устройству!", Ui.AnswerMessageBox(DialogResult.OK));
             Click(node, "Подключиться");
             FillConnection(Ui.WaitForm<DeviceConnectionForm>(), 1, ModbusType.TCP, this._standIns.Tcp);
             WaitCaption(n => n == node, "№1 Универсальное устройство ");
@@ -189,8 +227,15 @@ namespace SYREDOR.Tests
         {
             {
                 var device = new K_RZA_Universal { Info = { Name = "MR761", Version = "3.16" } };
-                Ui.Run(() => TreeManager.AddDeviceNode(device, null, true));
+                Ui.Run(() =>
+                {
+                    for (int i = 0; i < 40; i++) TreeManager.Tree.Nodes[0].Nodes.Add("узел " + i);
+                    TreeManager.Tree.Nodes[0].Expand();
+                    TreeManager.Tree.TopNode = TreeManager.Tree.Nodes[0].LastNode;
+                    TreeManager.AddDeviceNode(device, null, true);
+                });
                 TreeNode deviceNode = TreeManager.GetDeviceNode(device);
+                Assert.Same(TreeManager.Tree.Nodes[0], deviceNode.Parent);
                 TreeNode formNode = Ui.Run(() => deviceNode.Nodes[1]);
 
                 FileSharingForm Open() => Ui.Run(() =>

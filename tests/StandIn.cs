@@ -122,11 +122,17 @@ namespace SYREDOR.Tests
                         lock (this._sent) this._sent.Write(buffer, 0, read);
                         toDevice.Write(buffer, 0, read);
                     }
+                    this.Closed = true;
                 }
             })) { IsBackground = true }.Start();
         }
 
         public int Port => ((IPEndPoint)this._listener.LocalEndpoint).Port;
+
+        /// <summary>
+        /// The program has closed its end of the connection
+        /// </summary>
+        public bool Closed { get; private set; }
 
         public byte[] Sent
         {

@@ -290,12 +290,12 @@ namespace SYREDOR.Framework.BusinessLogic
                 // did not answer still ends up here.
                 if (!info.IsConnectionMode || !newDevice.IsConnect)
                 {
+                    // The Modbus link is closed before the question so the port is not held by a
+                    // device that will work without it or is dropped.
+                    TreeManager.CloseModbus(newDevice);
                     if (MessageBox.Show("Не удалось подключиться к устройству! \nПодключиться оффлайн?",
                          "Внимание!", MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes)
                     {
-                        // The Modbus link is closed before offline mode so the port is not held by
-                        // a device that will work without it.
-                        TreeManager.CloseModbus(newDevice);
                         OfflineMode(newDevice, info);
                     }
                 }
@@ -307,7 +307,7 @@ namespace SYREDOR.Framework.BusinessLogic
                     if (FeaturesConfigHelpers.IsEnabled(FeaturesConfig.UseRtuConnectionService))
                     {
                         StaticContainer.Container.Resolve<IRtuConnectionService>()
-                            .TryUpdateExistingPortsConfiguration(new List<string>(newDevice.PortNum));
+                            .TryUpdateExistingPortsConfiguration(new List<string> { "COM" + newDevice.PortNum });
                     }
                 }
             }
@@ -485,7 +485,7 @@ namespace SYREDOR.Framework.BusinessLogic
                         currentDevice.MB.Dispose();
 
                         TreeManager.ShowFrom = true;
-                        TreeManager.OnDeviceVersionLoadFail(currentDevice);
+                        TreeManager.OnDeviceVersionLoadFailWithoutLock(currentDevice);
                     }
                     else
                     {
@@ -518,6 +518,7 @@ namespace SYREDOR.Framework.BusinessLogic
                                 // before the device number or version is touched.
                                 if (connForm.Socket == null)
                                 {
+                                    MessageBox.Show("Не удалось подключиться к устройству!", "Внимание!", MessageBoxButtons.OK, MessageBoxIcon.Error);
                                     return;
                                 }
                                 currentDevice.MB.SetModbusType(ModbusType.TCP_EN);
@@ -536,6 +537,7 @@ namespace SYREDOR.Framework.BusinessLogic
                                 }
                                 if (connForm.Socket == null)
                                 {
+                                    MessageBox.Show("Не удалось подключиться к устройству!", "Внимание!", MessageBoxButtons.OK, MessageBoxIcon.Error);
                                     return;
                                 }
                                 currentDevice.MB.SetModbusType(ModbusType.TCP);
@@ -548,8 +550,9 @@ namespace SYREDOR.Framework.BusinessLogic
                             currentDevice.LoadVersion(currentDevice);
                             currentDevice.LoadPort(currentDevice);
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
+                            MessageBox.Show("Не удалось подключиться к устройству!\n" + ex.Message, "Внимание!", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
                 }));

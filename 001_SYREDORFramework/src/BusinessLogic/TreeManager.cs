@@ -46,6 +46,8 @@ namespace SYREDOR.Framework.BusinessLogic
         /// <summary>
         /// Serializes the version and port callbacks so two devices cannot open version dialogs or
         /// rebuild nodes at the same time.
+        /// The UI thread does not take it (OnDeviceVersionLoadFailWithoutLock): a holder invokes onto
+        /// the UI thread.
         /// </summary>
         private static object _synsObj = new object();
 
@@ -236,8 +238,8 @@ namespace SYREDOR.Framework.BusinessLogic
 
 
         /// <summary>
-        /// Adds a device node under parentNode, or under the top node when parentNode is null, and
-        /// creates the project root first if the tree is empty.
+        /// Adds a device node under parentNode, or under the project node when parentNode is null,
+        /// and creates the project root first if the tree is empty.
         /// </summary>
         public static void AddDeviceNode(Device device, TreeNode parentNode, bool bSaveChanges)
         {
@@ -303,7 +305,7 @@ namespace SYREDOR.Framework.BusinessLogic
 
                 if (parentNode == null)
                 {
-                    parentNode = Tree.TopNode;
+                    parentNode = Tree.Nodes[0];
                 }
 
                 parentNode.Nodes.Add(node);
@@ -333,12 +335,12 @@ namespace SYREDOR.Framework.BusinessLogic
                         }
                         else
                         {
-                            OnDeviceVersionLoadFail(device);
+                            OnDeviceVersionLoadFailWithoutLock(device);
                         }
                     }
                     else
                     {
-                        OnDeviceVersionLoadFail(device);
+                        OnDeviceVersionLoadFailWithoutLock(device);
                     }
                 }
                 else
@@ -384,9 +386,9 @@ namespace SYREDOR.Framework.BusinessLogic
 
             if (!device.IsConnect)
             {
-                // When the link drops, the device's Modbus object is released before the caption
-                // is redrawn as disconnected.
-                device.MB.Dispose();
+                // When the link drops, the device's link is closed (a serial port only when no
+                // other device shares it) before the caption is redrawn as disconnected.
+                CloseModbus(device);
             }
 
             ReplaceText(n, device);
@@ -419,7 +421,7 @@ namespace SYREDOR.Framework.BusinessLogic
 
         private static void TreeManager_CustomNodeTextChanged(object sender, CustomNodeTextEventArgs e)
         {
-            TreeNode node = GetNode(sender, Tree.TopNode);
+            TreeNode node = GetNode(sender, null);
             if (node != null)
             {
                 node.Text = e.Text;
@@ -619,6 +621,8 @@ namespace SYREDOR.Framework.BusinessLogic
                 TreeNode deviceNode = (TreeNode) Tree.Invoke(
                                           new GetNodeHandler(GetNode),
                                           new object[] {sender, null});
+                // The node may have been removed while the version was read.
+                if (deviceNode == null) return;
 
                 var nodeName = (deviceNode.Tag as INodeView).NodeName;
                 // Nodes named "КЛ27" always get a fixed version and name, whatever the device
@@ -743,6 +747,7 @@ namespace SYREDOR.Framework.BusinessLogic
                 }
 
                 CloseModbus(device);
+                _devices.Remove(device);
             }
 
             // Each recursive call removes node.Nodes[i], so decrementing i keeps the loop at index
