@@ -104,6 +104,32 @@ public class EditorTests
         });
     }
 
+    // a folder where the device stores the archive: the write error; where the temporary project
+    // is saved: the archive error, and the store keeps the user's project
+    [Theory]
+    [InlineData(true, "Ошибка при записи файла в устройство!")]
+    [InlineData(false, "Ошибка при формировании архива графического ИЧМ!")]
+    public void J12_ArchiveNotStoredOrNotSavedIsReported(bool stored, string message)
+    {
+        string folder = stored ? this.Stored("GraphicsArch.bin") : Path.Combine(Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory), "graphicsArchTemp.nspj");
+        File.Delete(folder);
+        Directory.CreateDirectory(folder);
+        try
+        {
+            this.With(form =>
+            {
+                Scheme(form);
+                Write(form);
+                Assert.StartsWith(message, Ui.AnswerMessageBox(DialogResult.OK));
+                Assert.NotEqual("graphicsArchTemp", Ui.Field<CachedRepository>(form, "_cachedRepository").Store.ProjectName);
+            });
+        }
+        finally
+        {
+            Directory.Delete(folder);
+        }
+    }
+
     // words: byte count, 1, 0, the compressed bytes low byte first (odd: the last one alone)
     [Theory]
     [InlineData(0)]
@@ -123,12 +149,12 @@ public class EditorTests
         });
     }
 
-    // input i: base (i + i / 4) % 4 in bits 2i, 2i + 1 of the base words
+    // input i: base (i + i / 4) % 4 in bits 2i, 2i + 1 of the base words, signal i % 17 of its base's list
     [Fact]
     public void ElementsGE_BasesAndRelaySignalsComeBack()
     {
         Func<int, int> Base = i => (i + i / 4) % 4;
-        var inputs = Enumerable.Range(0, 64).Select(i => new DiskretsInputSignals(Bases[Base(i)], RelaysSignals[Base(i) == 0 ? i % 20 : 0])).ToList();
+        var inputs = Enumerable.Range(0, 64).Select(i => new DiskretsInputSignals(Bases[Base(i)], new[] { RelaysSignals, Faults, Parameters, Gooses }[Base(i)][i % 17])).ToList();
         var analogs = Enumerable.Range(0, 24).Select(i => AnalogSignals[i % 10]).ToList();
         var elements = new ElementsGE();
 

@@ -170,8 +170,7 @@ namespace SYREDOR.Tests
             Ui.Run(() => TreeManager.AddDeviceNode(device, null, true));
             Click(TreeManager.GetDeviceNode(device), "Подключиться");
             FillConnection(Ui.WaitForm<DeviceConnectionForm>(), 1, ModbusType.TCP, this._standIns.Tcp);
-            Ui.WaitFor(() => Ui.Run(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm")),
-                () => "the version message");
+            Ui.WaitMessageBox();
 
             Ui.Run(() => TreeManager.AddDeviceNode(new K_RZA_Universal { Info = { Name = "MR761", Version = "3.16" } }, null, true));
             Assert.Equal("Для устройства 1 версия не совпадает. Будет загружена версия из устройства", Ui.AnswerMessageBox(DialogResult.OK));

@@ -108,14 +108,22 @@ namespace SYREDOR.Tests
         }
 
         /// <summary>
-        /// Waits for a message box (Mono's MessageBoxForm), answers it, waits until it has closed
-        /// and returns its text
+        /// Waits for a shown message box (Mono's MessageBoxForm)
         /// </summary>
-        public static string AnswerMessageBox(DialogResult answer)
+        public static Form WaitMessageBox()
         {
             Form box = null;
             WaitFor(() => (box = Run(() => Application.OpenForms.Cast<Form>()
                 .LastOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible))) != null, () => "a message box");
+            return box;
+        }
+
+        /// <summary>
+        /// Waits for a message box, answers it, waits until it has closed and returns its text
+        /// </summary>
+        public static string AnswerMessageBox(DialogResult answer)
+        {
+            Form box = WaitMessageBox();
             string text = Run(() =>
             {
                 box.DialogResult = answer;

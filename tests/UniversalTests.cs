@@ -186,6 +186,27 @@ namespace SYREDOR.Tests
             });
         }
 
+        /// <summary>
+        /// A write with the resistances shown primary keeps the buttons taken while it runs (behind
+        /// a query to a number no device answers)
+        /// </summary>
+        [Fact]
+        public void J10f_WriteInPrimaryKeepsButtonsTakenUntilItEnds()
+        {
+            this.Prepare();
+            With(this.OpenRead(), (form, path) =>
+            {
+                Ui.Run(() => Ui.Field<CheckBox>(form, "_resistCheck").Checked = true);
+                Ui.Post(() => Ui.Field<Button>(form, "_writeConfigBut").PerformClick());
+                Ui.WaitMessageBox();
+                Ui.Field<Device>(form, "_device").MB.ReadAsync("stall", 2, 0, 1);
+                Ui.AnswerMessageBox(DialogResult.Yes);
+
+                Assert.False(Ui.Run(() => Ui.Field<Button>(form, "_readConfigBut").Enabled));
+                Assert.Equal("Конфигурация записана", Ui.AnswerMessageBox(DialogResult.OK));
+            });
+        }
+
         [Fact]
         public void J10g_GooseVlsLsAndFButtonsWrittenAndReadBack()
         {

@@ -243,8 +243,9 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
                     if (this._configurationValidator771Vers121.Check(out message, true))
                     {
                         // The primary values on screen are converted back to secondary before
-                        // Get(), because the device stores secondary values.
-                        if (this._resistCheck.Checked) GetSecondResistValue();
+                        // Get(), because the device stores secondary values; the conversion
+                        // releases the buttons, so they are taken again for the write.
+                        if (this._resistCheck.Checked) { GetSecondResistValue(); this.IsProcess = true; }
                         _statusLabel.Text = WRITING_CONFIG;
                         _currentSetpointsStruct771Vers121 = this._configurationValidator771Vers121.Get();
                         this._configuration771Vers121.Value = this._currentSetpointsStruct771Vers121;
@@ -255,7 +256,7 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
                 case var t when t.DeviceType == "MR771" && t.Version == 1.2:
                     if (this._configurationValidator771Vers120.Check(out message, true))
                     {
-                        if (this._resistCheck.Checked) GetSecondResistValue();
+                        if (this._resistCheck.Checked) { GetSecondResistValue(); this.IsProcess = true; }
                         _statusLabel.Text = WRITING_CONFIG;
                         _currentSetpointsStruct771Vers120 = this._configurationValidator771Vers120.Get();
                         this._configuration771Vers120.Value = this._currentSetpointsStruct771Vers120;
@@ -266,7 +267,7 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
                 case var t when t.DeviceType == "MR771":
                     if (this._configurationValidator771.Check(out message, true))
                     {
-                        if (this._resistCheck.Checked) GetSecondResistValue();
+                        if (this._resistCheck.Checked) { GetSecondResistValue(); this.IsProcess = true; }
                         _statusLabel.Text = WRITING_CONFIG;
                         _currentSetpointsStruct771 = this._configurationValidator771.Get();
                         this._configuration771.Value = this._currentSetpointsStruct771;
@@ -317,7 +318,7 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
                 case var t when t.Version >= 3.16:
                     if (this._configurationValidatorVers316.Check(out message, true))
                     {
-                        if (this._resistCheck.Checked) GetSecondResistValue();
+                        if (this._resistCheck.Checked) { GetSecondResistValue(); this.IsProcess = true; }
                         _statusLabel.Text = WRITING_CONFIG;
                         _currentSetpointsStructVers316 = this._configurationValidatorVers316.Get();
                         this._configurationVers316.Value = this._currentSetpointsStructVers316;
@@ -328,7 +329,7 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
                 case var t when t.Version == 3.15:
                     if (this._configurationValidatorVers315.Check(out message, true))
                     {
-                        if (this._resistCheck.Checked) GetSecondResistValue();
+                        if (this._resistCheck.Checked) { GetSecondResistValue(); this.IsProcess = true; }
                         _statusLabel.Text = WRITING_CONFIG;
                         _currentSetpointsStructVers315 = this._configurationValidatorVers315.Get();
                         this._configurationVers315.Value = this._currentSetpointsStructVers315;
@@ -338,7 +339,7 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
                 default:
                     if (this._configurationValidator.Check(out message, true))
                     {
-                        if (this._resistCheck.Checked) GetSecondResistValue();
+                        if (this._resistCheck.Checked) { GetSecondResistValue(); this.IsProcess = true; }
                         _statusLabel.Text = WRITING_CONFIG;
                         _currentSetpointsStruct = this._configurationValidator.Get();
                         this._configuration.Value = this._currentSetpointsStruct;

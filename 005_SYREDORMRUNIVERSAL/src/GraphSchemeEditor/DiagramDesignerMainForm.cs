@@ -366,9 +366,10 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor
             {
                 if (CommandsList.RelaysSignals.Count > 0)
                 {
-                    // Padding works in pairs up to 32 pairs. For example, 10 entries give Count /
-                    // 2 = 5, so 27 pairs are added and the list reaches 64. Nothing is added if
-                    // RelaysSignals is empty.
+                    // Padding works in pairs up to 32 pairs, after one entry that makes an odd
+                    // count even. For example, 10 entries give Count / 2 = 5, so 27 pairs are
+                    // added and the list reaches 64. Nothing is added if RelaysSignals is empty.
+                    if (diskretsInputSignals.Count % 2 == 1) diskretsInputSignals.Add(new DiskretsInputSignals(CommandsList.Bases[0], CommandsList.RelaysSignals[0]));
                     for (int i = (diskretsInputSignals.Count / 2); i < 32; i++)
                     {
                         DiskretsInputSignals first = new DiskretsInputSignals(CommandsList.Bases[0], CommandsList.RelaysSignals[0]);
@@ -452,6 +453,13 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor
             {
                 File.Delete(Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory) + "\\graphicsArchTemp.nspj");
             }
+            // An archive the device did not store is reported as the other file write errors,
+            // without the bit.
+            if (!res)
+            {
+                OnWriteFile(false, message);
+                return;
+            }
             await SchemeWrited();
         }
 
@@ -477,18 +485,25 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor
                 XmlStore store = (XmlStore)cashedRepository.Store;
                 string projectName = store.ProjectName;
                 string directoryName = store.DirectoryName;
+                XmlStore.ImageFileLocation imageLocation = store.ImageLocation;
 
                 // The store is pointed at a temporary project in the application directory so that
-                // DoSaveProject writes graphicsArchTemp.nspj there. The user's project name and
-                // directory are put back right after the save.
+                // DoSaveProject writes graphicsArchTemp.nspj there. The user's project name,
+                // directory and image location are put back after the save, also when it fails.
                 store.ProjectName = "graphicsArchTemp";
                 store.DirectoryName = Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory);
                 store.ImageLocation = XmlImageFileLocation;
 
-                save = DoSaveProject(true);
-
-                store.ProjectName = projectName;
-                store.DirectoryName = directoryName;
+                try
+                {
+                    save = DoSaveProject(true);
+                }
+                finally
+                {
+                    store.ProjectName = projectName;
+                    store.DirectoryName = directoryName;
+                    store.ImageLocation = imageLocation;
+                }
             }
             catch (Exception)
             {
@@ -501,11 +516,12 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor
             }
 
             _compressedZip = CompresseProject();
-            // With nothing to compress, the status is closed and the bit at 0x0D00 is still set,
-            // so the device gets the same bit as on the error paths.
+            // With nothing to compress (the temporary project could not be read), the error is
+            // shown and the bit at 0x0D00 is still set, so the device gets the same bit as on the
+            // other error paths.
             if (_compressedZip.Length == 0)
             {
-                this.UpdateStatus("Схема записана", false);
+                this.UpdateStatus("Ошибка при формировании архива графического ИЧМ!", false);
                 this.StartStopProgressBar(false);
                 _device.SetBit(_device.DeviceNumber, 0x0D00, true, "Бит подтверждения записи графического файла", _device);
                 return false;
@@ -723,8 +739,7 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor
 
         private void OnReadFile(byte[] readBytes, string mes)
         {
-            // All exceptions during parsing and diagram creation are swallowed, and no message is
-            // shown for them.
+            // An exception during parsing or diagram creation is shown as a read error.
             try
             {
                 switch (mes)
@@ -740,9 +755,10 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor
                         break;
                 }
             }
-            catch
+            catch (Exception e)
             {
-                // ignored
+                MessageBox.Show($"Ошибка при чтении файла из устройства! {e.Message}.", "Внимание",
+                    MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

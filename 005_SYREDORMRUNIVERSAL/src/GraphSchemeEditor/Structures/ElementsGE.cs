@@ -156,11 +156,13 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor.Structures
         private List<string> GetDiskretsSignals(ushort[] values)
         {
             List<string> diskrets = new List<string>();
+            List<string> bd = this.GetBDDiskretsSignals(this._numberBDInputsDiscretSignal);
+            List<string>[] signals = { CommandsList.RelaysSignals, CommandsList.Faults, CommandsList.Parameters, CommandsList.Gooses };
             for (int i = 0; i < values.Length; i++)
             {
-                // Decoding uses DefaultRelaySignals whatever the base, unlike encoding, which uses
-                // the list for the chosen base.
-                diskrets.Add(Validator.Get(values[i], Strings.DefaultRelaySignals));
+                // Each number is decoded against the list of its base (in the order of
+                // CommandsList.Bases), as FillStructForWriteSignals encodes it.
+                diskrets.Add(Validator.Get(values[i], signals[CommandsList.Bases.IndexOf(bd[i])]));
             }
             return diskrets;
         }
