@@ -634,13 +634,13 @@ namespace SYREDOR.Framework.BusinessLogic
                 }
 
                 // The warning appears only when both versions are non-empty and they differ; the
-                // version from the device wins.
+                // version from the device wins. It is shown on the UI thread, as the message below.
                 if (!string.IsNullOrEmpty(device.DeviceVersion) & !string.IsNullOrEmpty(verFile) &&
                     verFile != device.DeviceVersion)
                 {
-                    MessageBox.Show(string.Format(
+                    Framework.MainWindow.InvokeAction(() => MessageBox.Show(Framework.MainWindow.Instance, string.Format(
                         "Для устройства {0} версия не совпадает. Будет загружена версия из устройства",
-                        device.DeviceNumber));
+                        device.DeviceNumber)));
                 }
 
                 try
