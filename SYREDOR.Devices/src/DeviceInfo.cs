@@ -67,18 +67,18 @@ namespace SYREDOR.Devices
         /// </summary>
         private bool GetHasSignatures()
         {
-            double _currentVersion = this.VersionDouble;
+            double currentVersion = this.VersionDouble;
             switch (Name)
             {
                 case "MR801":
-                    if (_currentVersion >= 3.05)
+                    if (currentVersion >= 3.05)
                     {
                         return true;
                     }
 
                     break;
                 case "MR771":
-                    if (_currentVersion >= 1.14)
+                    if (currentVersion >= 1.14)
                     {
                         return true;
                     }
@@ -88,14 +88,14 @@ namespace SYREDOR.Devices
                 case "MR761":
                 case "MR762":
                 case "MR761OBR":
-                    if (_currentVersion >= 3.09)
+                    if (currentVersion >= 3.09)
                     {
                         return true;
                     }
 
                     break;
                 case "MR801LDP":
-                    if (_currentVersion >= 1)
+                    if (currentVersion >= 1)
                     {
                         return true;
                     }
@@ -185,8 +185,7 @@ namespace SYREDOR.Devices
             int kolDiskretOld = int.Parse(this.Plant.Substring(indexDiskret+1, indexRele - indexDiskret - 1));
             kolDiskretOld = kolDiskretOld - 8;
             string numDiscrete = "D" + kolDiskretOld.ToString() + "(ОЗ)";
-            string result = String.Concat(this.Plant.Substring(0, indexDiskret), numDiscrete, this.Plant.Substring(indexRele, this.Plant.Length - indexRele));
-            return result;
+            return String.Concat(this.Plant.Substring(0, indexDiskret), numDiscrete, this.Plant.Substring(indexRele, this.Plant.Length - indexRele));
         }
         /// <summary>
         /// Inverse of GetArcSensorPsevdoPlant: strips the "(ОЗ)" suffix and adds 8 discrete inputs
@@ -196,11 +195,11 @@ namespace SYREDOR.Devices
         {
             // Overwrites Plant itself, not just the returned copy.
             if (Plant.Contains("(ОЗ)")) Plant = Plant.Replace("(ОЗ)", "");  
-            int indexDiscretsInfo = int.Parse(this.Plant.Substring(this.Plant.IndexOf('D') + 1, this.Plant.IndexOf('R') - this.Plant.IndexOf('D') - 1));
+            int discretsCount = int.Parse(this.Plant.Substring(this.Plant.IndexOf('D') + 1, this.Plant.IndexOf('R') - this.Plant.IndexOf('D') - 1));
             string startRow = this.Plant.Substring(0, this.Plant.IndexOf('D'));
             string endRowString = this.Plant.Substring(this.Plant.IndexOf('R'), this.Plant.Length - this.Plant.IndexOf('R'));
-            indexDiscretsInfo = indexDiscretsInfo + 8;
-            return startRow + "D" + indexDiscretsInfo.ToString() + endRowString;
+            discretsCount = discretsCount + 8;
+            return startRow + "D" + discretsCount.ToString() + endRowString;
         }
 
         /// <summary>
@@ -215,21 +214,21 @@ namespace SYREDOR.Devices
                 return 0;
             }
 
-            string retString = string.Empty;
-            int iv = this.Plant.IndexOf(paramName, StringComparison.InvariantCulture);
-            while (iv >= 0 && iv < this.Plant.Length-1)
+            string digits = string.Empty;
+            int index = this.Plant.IndexOf(paramName, StringComparison.InvariantCulture);
+            while (index >= 0 && index < this.Plant.Length-1)
             {
-                char ch = this.Plant[++iv];
+                char ch = this.Plant[++index];
                 if (Char.IsDigit(ch))
                 {
-                    retString = retString + ch;
+                    digits = digits + ch;
                 }
                 else
                 {
                     break;
                 }
             }
-            return string.IsNullOrEmpty(retString) ? 0 : Int32.Parse(retString);
+            return string.IsNullOrEmpty(digits) ? 0 : Int32.Parse(digits);
         }
 
         /// <summary>
@@ -256,8 +255,7 @@ namespace SYREDOR.Devices
 
         public void InitVersion(ushort[] buffer)
         {
-            byte[] BUF = Common.TOBYTES(buffer, true);
-            this.InitVersion(BUF);
+            this.InitVersion(Common.TOBYTES(buffer, true));
         }
 
         public void InitVersion(byte[] byteBuf)
@@ -282,7 +280,7 @@ namespace SYREDOR.Devices
                 // 16 characters also throws from the catch block.
                 switch (cBuf.Length)
                 {
-                    case var expression when expression >= 64:
+                    case var length when length >= 64:
                         val = new string(cBuf, 0, 64).Split(new[] {' ', '\0'}, StringSplitOptions.RemoveEmptyEntries);
                         break;
                     default:
@@ -314,7 +312,7 @@ namespace SYREDOR.Devices
                 this.Name = val[0] + val[1];
                 switch (val.Length)
                 {
-                    case var expression when expression == 8:
+                    case var fieldCount when fieldCount == 8:
                         // Skip(2) drops the first two characters of that field.
                         this.NameEltechnicaFromDevice = new string((from item in val[6] select item).Skip(2).ToArray());
                         this.Version = val[4];
@@ -322,7 +320,7 @@ namespace SYREDOR.Devices
                         // Plant becomes "" rather than null.
                         this.Plant = reg.Match(val.Last()).Value;
                         break;
-                    case var expression when expression == 9 || expression == 10:
+                    case var fieldCount when fieldCount == 9 || fieldCount == 10:
                         this.NameEltechnicaFromDevice = new string((from item in val[7] select item).Skip(2).ToArray());
                         this.Version = val[5];
                         this.Plant = reg.Match(val[8]).Value;
@@ -344,8 +342,7 @@ namespace SYREDOR.Devices
 
         public void InitConnectionPort(ushort[] buffer)
         {
-            var BUF = Common.TOBYTES(buffer, true);
-            this.InitConnectionPort(BUF);
+            this.InitConnectionPort(Common.TOBYTES(buffer, true));
         }
 
         public void InitConnectionPort(byte[] byteBuf)

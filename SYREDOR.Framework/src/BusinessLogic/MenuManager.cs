@@ -595,10 +595,10 @@ namespace SYREDOR.Framework.BusinessLogic
                 curMenu.Items.Add("Сменить подпись устройства", new Bitmap(10, 10), (sender, args) =>
                     MainWindow.InvokeAction(() =>
                     {
-                        var websForm = new ChangeDeviceCaptionForm(currentDevice.Caption);
-                        if (websForm.ShowDialog(MainWindow.Instance) == DialogResult.OK)
+                        var captionForm = new ChangeDeviceCaptionForm(currentDevice.Caption);
+                        if (captionForm.ShowDialog(MainWindow.Instance) == DialogResult.OK)
                         {
-                            currentDevice.Caption = websForm.Caption;
+                            currentDevice.Caption = captionForm.Caption;
                             var node = TreeManager.GetDeviceNode(currentDevice);
                             TreeManager.ReplaceText(node, currentDevice);
                         }
