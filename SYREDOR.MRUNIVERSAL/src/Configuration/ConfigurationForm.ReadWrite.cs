@@ -28,7 +28,7 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
     {
         #region [Event Handlers]
         //запись подписей осциллографа
-        private async void WriteSignaturesForOscIsCompleted(bool sucсess, string message)
+        private async void WriteSignaturesForOscIsCompleted(bool success, string message)
         {
             switch (message)
             {
@@ -485,11 +485,11 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
             {
                 case ModbusType.PARAMETERS:
                     this.UpdateStatus(READING_CONFIG, true);
-                    this.signaturesSignalsConfigControl.SignalsList = new List<string>(from string signal in Strings.DefaultSignaturesSignals.Values select signal);
-                    this.signaturesSignalsConfigControl.AddedItemInList((from string outputLogicItem in Strings.RelaySignals.Values select outputLogicItem).ToList());
+                    this.signaturesSignalsConfigControl.SignalsList = new List<string>(Strings.DefaultSignaturesSignals.Values);
+                    this.signaturesSignalsConfigControl.AddedItemInList(Strings.RelaySignals.Values.ToList());
                     this.signaturesSignalsConfigControl.FillSignaturesSignalsDgv(
                         this.signaturesSignalsConfigControl.SignalsList,
-                        (from string signal in Strings.DefaultSignaturesSignals.Values select signal).ToList());
+                        Strings.DefaultSignaturesSignals.Values.ToList());
                     signaturesOscControl.Messages = Strings.DefaultSignaturesForOsc;
 
                     StartRead();
@@ -510,11 +510,11 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
                     if (this._device.MB.BaudeRate < 921600)
                     {
                         this.UpdateStatus(READING_CONFIG, true);
-                        this.signaturesSignalsConfigControl.SignalsList = new List<string>(from string signal in Strings.DefaultSignaturesSignals.Values select signal);
-                        this.signaturesSignalsConfigControl.AddedItemInList((from string outputLogicItem in Strings.RelaySignals.Values select outputLogicItem).ToList());
+                        this.signaturesSignalsConfigControl.SignalsList = new List<string>(Strings.DefaultSignaturesSignals.Values);
+                        this.signaturesSignalsConfigControl.AddedItemInList(Strings.RelaySignals.Values.ToList());
                         this.signaturesSignalsConfigControl.FillSignaturesSignalsDgv(
                             this.signaturesSignalsConfigControl.SignalsList,
-                            (from string signal in Strings.DefaultSignaturesSignals.Values select signal).ToList());
+                            Strings.DefaultSignaturesSignals.Values.ToList());
                         signaturesOscControl.Messages = Strings.DefaultSignaturesForOsc;
                         StartRead();
                     }
@@ -573,11 +573,11 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
             }
             catch (Exception)
             {
-                this.signaturesSignalsConfigControl.SignalsList = new List<string>(from string signal in Strings.DefaultSignaturesSignals.Values select signal);
-                this.signaturesSignalsConfigControl.AddedItemInList((from string outputLogicItem in Strings.RelaySignals.Values select outputLogicItem).ToList());
+                this.signaturesSignalsConfigControl.SignalsList = new List<string>(Strings.DefaultSignaturesSignals.Values);
+                this.signaturesSignalsConfigControl.AddedItemInList(Strings.RelaySignals.Values.ToList());
                 this.signaturesSignalsConfigControl.FillSignaturesSignalsDgv(
                     this.signaturesSignalsConfigControl.SignalsList,
-                    (from string signal in Strings.DefaultSignaturesSignals.Values select signal).ToList());
+                    Strings.DefaultSignaturesSignals.Values.ToList());
                 signaturesOscControl.Messages = Strings.DefaultSignaturesForOsc;
                 UpdateStatus("Чтение подписей завершилось с ошибкой. Идет чтение подписей сигналов осциллографа", true);
                 _fileDriver.ReadFile(SignaturesForOscListRead, LIST_FILE_NAME_FOR_OSC);

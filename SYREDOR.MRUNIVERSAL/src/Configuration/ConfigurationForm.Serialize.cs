@@ -23,8 +23,8 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
         /// <summary>
         ///     Сериализация
         /// </summary>
-        /// <param name="binFileName"></param>
-        public void Serialize(string binFileName)
+        /// <param name="fileName"></param>
+        public void Serialize(string fileName)
         {
             // Writes the current setpoints and both signal-name tables to one XML file. On any
             // failure the user gets a status line and a message box, and nothing is rethrown.
@@ -40,20 +40,20 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
 
                 ushort[] values;
 
-                List<string> temp;
+                List<string> deviceSignals;
                 // The list assigned through the out parameter is replaced by the return value.
                 // Argument 1 picks the device's signal names and 2 the user's, the same codes
                 // InitStruct passes.
-                temp = this.signaturesSignalsConfigControl.SaveToFile(out temp, 1);
+                deviceSignals = this.signaturesSignalsConfigControl.SaveToFile(out deviceSignals, 1);
 
-                List<string> temp1;
-                temp1 = this.signaturesSignalsConfigControl.SaveToFile(out temp1, 2);
+                List<string> userSignals;
+                userSignals = this.signaturesSignalsConfigControl.SaveToFile(out userSignals, 2);
 
-                List<string> temp11;
-                temp11 = this.signaturesOscControl.SaveToFile(out temp11, 1);
+                List<string> deviceOscSignals;
+                deviceOscSignals = this.signaturesOscControl.SaveToFile(out deviceOscSignals, 1);
 
-                List<string> temp12;
-                temp12 = this.signaturesOscControl.SaveToFile(out temp12, 2);
+                List<string> userOscSignals;
+                userOscSignals = this.signaturesOscControl.SaveToFile(out userOscSignals, 2);
 
                 // The element name is the device name plus XML_HEAD. Deserialize looks for exactly
                 // this name, so a file saved for another device name is reported as not matching.
@@ -121,15 +121,15 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
                 XmlElement inUsersNodeForOsc = doc.CreateElement("SIGNATURES_USERS");
 
                 // Для сигналов
-                if (temp != null)
+                if (deviceSignals != null)
                 {
                     // The child elements are numbered SIGNALS_1, SIGNALS_2 and so on. On load only
                     // their order is used, not their names. A null list leaves the section empty,
                     // and it is still written.
-                    for (int i = 0; i < temp.Count; i++)
+                    for (int i = 0; i < deviceSignals.Count; i++)
                     {
                         XmlElement inDeviceSignature = doc.CreateElement(String.Format("SIGNALS_{0}", i + 1));
-                        XmlText signature = doc.CreateTextNode(temp[i]);
+                        XmlText signature = doc.CreateTextNode(deviceSignals[i]);
 
                         inDeviceSignature.AppendChild(signature);
 
@@ -137,12 +137,12 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
                     }
                 }
 
-                if (temp1 != null)
+                if (userSignals != null)
                 {
-                    for (int i = 0; i < temp1.Count; i++)
+                    for (int i = 0; i < userSignals.Count; i++)
                     {
                         XmlElement userSignature = doc.CreateElement(String.Format("SIGNALS_{0}", i + 1));
-                        XmlText signature = doc.CreateTextNode(temp1[i]);
+                        XmlText signature = doc.CreateTextNode(userSignals[i]);
 
                         userSignature.AppendChild(signature);
 
@@ -150,12 +150,12 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
                     }
                 }
 
-                if (temp11 != null)
+                if (deviceOscSignals != null)
                 {
-                    for (int i = 0; i < temp11.Count; i++)
+                    for (int i = 0; i < deviceOscSignals.Count; i++)
                     {
                         XmlElement inDeviceSignature = doc.CreateElement(String.Format("SIGNALS_{0}", i + 1));
-                        XmlText signature = doc.CreateTextNode(temp11[i]);
+                        XmlText signature = doc.CreateTextNode(deviceOscSignals[i]);
 
                         inDeviceSignature.AppendChild(signature);
 
@@ -163,12 +163,12 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
                     }
                 }
 
-                if (temp12 != null)
+                if (userOscSignals != null)
                 {
-                    for (int i = 0; i < temp12.Count; i++)
+                    for (int i = 0; i < userOscSignals.Count; i++)
                     {
                         XmlElement userSignature = doc.CreateElement(String.Format("SIGNALS_{0}", i + 1));
-                        XmlText signature = doc.CreateTextNode(temp12[i]);
+                        XmlText signature = doc.CreateTextNode(userOscSignals[i]);
 
                         userSignature.AppendChild(signature);
 
@@ -188,13 +188,13 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
 
                 doc.DocumentElement.AppendChild(element);
                 doc.DocumentElement.AppendChild(outerSignatures);
-                doc.Save(binFileName);
+                doc.Save(fileName);
                 this.IsProcess = false;
-                this._statusLabel.Text = "Файл " + binFileName + " успешно сохранён";
+                this._statusLabel.Text = "Файл " + fileName + " успешно сохранён";
             }
             catch (Exception)
             {
-                this._statusLabel.Text = "Ошибка сохранения файла " + binFileName;
+                this._statusLabel.Text = "Ошибка сохранения файла " + fileName;
                 MessageBox.Show(ConfigurationForm.FILE_SAVE_FAIL);
                 this.IsProcess = false;
             }
@@ -203,8 +203,8 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
         /// <summary>
         ///     Десериализация
         /// </summary>
-        /// <param name="binFileName"></param>
-        public async void Deserialize(string binFileName)
+        /// <param name="fileName"></param>
+        public async void Deserialize(string fileName)
         {
             // Because this is async void, only the try block sees exceptions thrown after the
             // awaits. A missing SIGNATURES node, bad Base64 or a failed InitStruct all end in the
@@ -212,13 +212,13 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
             try
             {
                 XmlDocument doc = new XmlDocument();
-                doc.Load(binFileName);
+                doc.Load(fileName);
                 // SelectSingleNode only looks at children of the root. A missing setpoints element
                 // for this device name is rejected before any grid is cleared.
                 XmlNode configNode = doc.FirstChild.SelectSingleNode(this._device.Info.NameEltechnica + ConfigurationForm.XML_HEAD);
                 if (configNode is null)
                 {
-                    this.UpdateStatus("Ошибка загрузки файла " + binFileName, false);
+                    this.UpdateStatus("Ошибка загрузки файла " + fileName, false);
                     this.StartStopProgressBar(false);
                     this.IsProcess = false;
                     MessageBox.Show(
@@ -240,7 +240,7 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
                     // match.
                     if (this._device.Info.NameEltechnica != type && this._device.DevicePlant != partConfig)
                     {
-                        this.UpdateStatus("Ошибка загрузки файла " + binFileName, false);
+                        this.UpdateStatus("Ошибка загрузки файла " + fileName, false);
                         this.StartStopProgressBar(false);
                         this.IsProcess = false;
                         MessageBox.Show(
@@ -252,7 +252,7 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
                     }
                     if (this._device.Info.NameEltechnica != type)
                     {
-                        this.UpdateStatus("Ошибка загрузки файла " + binFileName, false);
+                        this.UpdateStatus("Ошибка загрузки файла " + fileName, false);
                         this.StartStopProgressBar(false);
                         this.IsProcess = false;
                         MessageBox.Show(
@@ -264,7 +264,7 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
                     }
                     if (this._device.DevicePlant != partConfig)
                     {
-                        this.UpdateStatus("Ошибка загрузки файла " + binFileName, false);
+                        this.UpdateStatus("Ошибка загрузки файла " + fileName, false);
                         this.StartStopProgressBar(false);
                         this.IsProcess = false;
                         MessageBox.Show(
@@ -315,12 +315,12 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
 
                 if (inDeviceNodeForSign != null || inUsersNodeForSing != null)
                 {
-                    // temp is the default signal list without any "резерв" (reserve) entry or
+                    // defaultSignals is the default signal list without any "резерв" (reserve) entry or
                     // "НЕТ" (none) entry, and the loaded lists are trimmed to match it.
-                    List<string> temp = 
-                        Strings.DefaultSignaturesSignals.Values.ToList().Select(i => i).ToList();
-                    temp.RemoveAll(i => i.ToLower() == "резерв");
-                    temp.Remove("НЕТ");
+                    List<string> defaultSignals = 
+                        Strings.DefaultSignaturesSignals.Values.ToList();
+                    defaultSignals.RemoveAll(i => i.ToLower() == "резерв");
+                    defaultSignals.Remove("НЕТ");
 
                     // Reserve entries are removed from both lists at the same index so that device
                     // and user names stay paired. The user list must therefore be at least as long
@@ -335,7 +335,7 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
                     // If the file holds exactly one name fewer than the defaults and the arc
                     // sensor is present, its supply signal is inserted at position 7, with an
                     // empty user name, to keep the later names aligned.
-                    if (temp.Count == signalsInDeviceForSign.Count + 1 && Strings.ArcSensor)
+                    if (defaultSignals.Count == signalsInDeviceForSign.Count + 1 && Strings.ArcSensor)
                     {
                         signalsInDeviceForSign.Insert(7, "Пит.ЗДЗ");
                         signalsUserForSign.Insert(7, "");
@@ -344,22 +344,22 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
 
                     // If exactly one name is left over, the first "НЕТ" entry is dropped. For user
                     // names the first empty string is dropped.
-                    if (temp.Count + 1 == signalsInDeviceForSign.Count)
+                    if (defaultSignals.Count + 1 == signalsInDeviceForSign.Count)
                     {
                         signalsInDeviceForSign.Remove("НЕТ");
                     }
 
-                    if (temp.Count + 1 == signalsUserForSign.Count)
+                    if (defaultSignals.Count + 1 == signalsUserForSign.Count)
                     {
                         signalsUserForSign.Remove("");
                     }
 
-                    this.signaturesSignalsConfigControl.FillSignaturesSignalsDgvOnLoad(temp, signalsInDeviceForSign, signalsUserForSign);
+                    this.signaturesSignalsConfigControl.FillSignaturesSignalsDgvOnLoad(defaultSignals, signalsInDeviceForSign, signalsUserForSign);
                 }
                 else
                 {
                     this.signaturesSignalsConfigControl.FillSignaturesSignalsDgv(this.signaturesSignalsConfigControl.SignalsList,
-                        Strings.DefaultSignaturesSignals.Values.Select(i => i).ToList(), true);
+                        Strings.DefaultSignaturesSignals.Values.ToList(), true);
                 }
 
                 if (inDeviceNodeForOsc != null)
@@ -403,13 +403,13 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
 
                 this.InitValues(values);
                 await this.ShowConfigurationAsync();
-                this.UpdateStatus("Файл " + binFileName + " успешно загружен", false);
+                this.UpdateStatus("Файл " + fileName + " успешно загружен", false);
                 this.StartStopProgressBar(false);
                 this.IsProcess = false;
             }
             catch (Exception)
             {
-                this.UpdateStatus("Ошибка загрузки файла " + binFileName, false);
+                this.UpdateStatus("Ошибка загрузки файла " + fileName, false);
                 this.StartStopProgressBar(false);
                 this.IsProcess = false;
                 MessageBox.Show(ConfigurationForm.FILE_LOAD_FAIL);
