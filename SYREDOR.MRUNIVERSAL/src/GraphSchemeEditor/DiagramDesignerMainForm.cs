@@ -164,8 +164,8 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor
 
         private void resetToolbarsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            String caption = "Do you really want to reset the layout of all toolbars to default?";
-            DialogResult result1 = MessageBox.Show(this, caption, "Reset Toolbar Layout", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
+            String question = "Do you really want to reset the layout of all toolbars to default?";
+            DialogResult result1 = MessageBox.Show(this, question, "Reset Toolbar Layout", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
             if (result1 == DialogResult.Yes)
             {
                 // This is cleared before the restart question, so answering No still resets the
@@ -293,9 +293,7 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor
                 // InvalidOperationException when either list is empty.
                 for (int j = 0; j < info.DataList[count].Item7; j++)
                 {
-                    DiskretsInputSignals list =
-                        new DiskretsInputSignals(CommandsList.Bases.First(), CommandsList.RelaysSignals.First());
-                    diskretsInputSignals.Add(list);
+                    diskretsInputSignals.Add(new DiskretsInputSignals(CommandsList.Bases.First(), CommandsList.RelaysSignals.First()));
                 }
 
                 DiskretsInputSignals first = new DiskretsInputSignals(text.BaseFirst, text.DiscretFirst);
@@ -310,15 +308,12 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor
                 ListBase lb = info.ListBase[i];
                 for (int j = 0; j < info.DataList[count].Item7; j++)
                 {
-                    DiskretsInputSignals list =
-                        new DiskretsInputSignals(CommandsList.Bases.First(), CommandsList.RelaysSignals.First());
-                    diskretsInputSignals.Add(list);
+                    diskretsInputSignals.Add(new DiskretsInputSignals(CommandsList.Bases.First(), CommandsList.RelaysSignals.First()));
                 }
 
                 for (int j = 0; j < lb.BitCount; j++)
                 {
-                    DiskretsInputSignals ds = new DiskretsInputSignals(lb.Bases[j], lb.Signals[j]);
-                    diskretsInputSignals.Add(ds);
+                    diskretsInputSignals.Add(new DiskretsInputSignals(lb.Bases[j], lb.Signals[j]));
                 }
 
                 count++;
@@ -329,9 +324,7 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor
                 DynamicPictureBase dpb = info.DynamicPictureBase[i];
                 for (int j = 0; j < info.DataList[count].Item7; j++)
                 {
-                    DiskretsInputSignals list =
-                        new DiskretsInputSignals(CommandsList.Bases.First(), CommandsList.RelaysSignals.First());
-                    diskretsInputSignals.Add(list);
+                    diskretsInputSignals.Add(new DiskretsInputSignals(CommandsList.Bases.First(), CommandsList.RelaysSignals.First()));
                 }
 
                 DiskretsInputSignals first = new DiskretsInputSignals(dpb.BaseFirst, dpb.DiscretFirst);
@@ -386,7 +379,7 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor
             }
         }
 
-        private void OnWriteFile(bool sucсess, string mes)
+        private void OnWriteFile(bool success, string mes)
         {
             // Success is recognised only by this exact message text. Any other text is reported as
             // a write error.
@@ -545,28 +538,28 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor
             // 2 hold the fixed values 1 and 0 (marked width and height), and the compressed bytes
             // follow packed two per word. For 5 compressed bytes this gives (5 + 1) / 2 + 3 = 6
             // words.
-            var compressedWithoutTitleInfo = new ushort[(compressed.Length + 1) / 2 + 3];
-            compressedWithoutTitleInfo[0] = (ushort)compressed.Length;
-            compressedWithoutTitleInfo[1] = (ushort)1; // Ширина
-            compressedWithoutTitleInfo[2] = (ushort)0; // Высота
+            var archiveWords = new ushort[(compressed.Length + 1) / 2 + 3];
+            archiveWords[0] = (ushort)compressed.Length;
+            archiveWords[1] = 1; // Ширина
+            archiveWords[2] = 0; // Высота
 
             for (int i = 3; i < (compressed.Length + 1) / 2 + 3; i++)
             {
                 if ((i - 3) * 2 + 1 < compressed.Length)
                 {
-                    compressedWithoutTitleInfo[i] = (ushort)(compressed[(i - 3) * 2 + 1] << 8);
+                    archiveWords[i] = (ushort)(compressed[(i - 3) * 2 + 1] << 8);
                 }
                 else
                 {
-                    compressedWithoutTitleInfo[i] = 0;
+                    archiveWords[i] = 0;
                 }
                 // The low byte is added after the high byte has been set. Each data word therefore
                 // carries compressed[2k] in bits 0–7 and, where the branch above filled it,
                 // compressed[2k + 1] in bits 8–15.
-                compressedWithoutTitleInfo[i] += compressed[(i - 3) * 2];
+                archiveWords[i] += compressed[(i - 3) * 2];
             }
 
-            return compressedWithoutTitleInfo;
+            return archiveWords;
         }
 
         private byte[] MakeBinFromXml()
@@ -886,12 +879,12 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor
                 {
                     using (MemoryStream ms = new MemoryStream(binaryReader.ReadBytes((int)binaryReader.BaseStream.Length)))
                     {
-                        byte[] vs = new byte[ms.Length];
-                        Array.Copy(ms.ToArray(), 0, vs, 0, ms.Length - 2);
-                        var crc1 = CRC16.GetModbusCrc16(vs);
-                        var crc = CRC16.CalcCrcFast(vs, vs.Length - 2);
-                        vs[vs.Length - 2] = Common.HIBYTE(crc);
-                        vs[vs.Length - 1] = Common.LOBYTE(crc);
+                        byte[] data = new byte[ms.Length];
+                        Array.Copy(ms.ToArray(), 0, data, 0, ms.Length - 2);
+                        var crc1 = CRC16.GetModbusCrc16(data);
+                        var crc = CRC16.CalcCrcFast(data, data.Length - 2);
+                        data[data.Length - 2] = Common.HIBYTE(crc);
+                        data[data.Length - 1] = Common.LOBYTE(crc);
                         using (FileStream writeStream = new FileStream(@"C:\test", FileMode.Create))
                         {
                             writeStream.Write(crc1, 0, crc1.Length);

@@ -70,13 +70,13 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor.Structures
             List<bool> bits = new List<bool>();
             // IndexOf returns -1 for a base not in the list, which the ushort cast turns into
             // 0xFFFF, so both bits read as 1.
-            foreach (var bools in diskretsSignals.Select(bases => new[]
+            foreach (var baseBits in diskretsSignals.Select(signal => new[]
             {
-                Common.GetBit((ushort) CommandsList.Bases.IndexOf(bases.NumberBD), 0),
-                Common.GetBit((ushort) CommandsList.Bases.IndexOf(bases.NumberBD), 1)
+                Common.GetBit((ushort) CommandsList.Bases.IndexOf(signal.NumberBD), 0),
+                Common.GetBit((ushort) CommandsList.Bases.IndexOf(signal.NumberBD), 1)
             }))
             {
-                bits.AddRange(bools);
+                bits.AddRange(baseBits);
             }
             // Padding runs at least once and fills to 128 bits; with 64 signals that is exactly
             // 128, so no extra false bit is added.
@@ -118,8 +118,7 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor.Structures
             List<string> diskrets = this.GetDiskretsSignals(this._numberInputsDiscretSignal);
             for (int i = 0; i < 64; i++)
             {
-                DiskretsInputSignals signals = new DiskretsInputSignals(bd[i], diskrets[i]);
-                diskretsSignals.Add(signals);
+                diskretsSignals.Add(new DiskretsInputSignals(bd[i], diskrets[i]));
             }
             return diskretsSignals;
         }
