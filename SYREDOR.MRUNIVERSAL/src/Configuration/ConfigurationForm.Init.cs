@@ -146,7 +146,7 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
         /// </summary>
         private void CreateRepeatedControls()
         {
-            for (int i = 1; i <= 64; i++)
+            for (int i = 1; i <= Goose.INPUTS_COUNT; i++)
             {
                 this.SetControl("goin" + i, this._goosePage, new ComboBox
                 {
@@ -251,7 +251,7 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
             this._vlsUnion = new StructUnion<AllOutputLogicSignalStruct>(this.FieldControls<CheckedListBox>("VLSclb{0}Gr1", 16)
                 .Select(list => (IValidator)new NewStructValidator<OutputLogicSignalStruct>(tip, new ControlInfoCheckedList(list, Strings.DefaultSignaturesSignals.Values.ToList()))).ToArray());
             this._antiBounceValidatior = new DgvValidatorWithDepend<AllAntiBounce, AntiBounce>(this._antiBounceDataGrid, this._device.Info.DiskretsCount, tip, (List<string>)null);
-            this._commandsValidator = new DgvValidatorWithDepend<AllComands, Command>(this._commandsDataGrid, 32, tip, (List<string>)null);
+            this._commandsValidator = new DgvValidatorWithDepend<AllComands, Command>(this._commandsDataGrid, AllComands.COUNT, tip, (List<string>)null);
             ComboBox[] buttons = { this._fButton1ComboBox, this._fButton2ComboBox, this._fButton3ComboBox, this._fButton4ComboBox, this._fButton5ComboBox, this._fButton6ComboBox };
             this._buttonsGEValidator = new NewStructValidator<ButtonsGEStruct>(tip, buttons.Select(combo => (IControlInfo)new ControlInfoCombo(combo, Strings.ListCommands)).ToArray());
             this._blockInputStructValidator = new NewStructValidator<BlockInputStruct>(tip);

@@ -21,6 +21,7 @@ using SYREDOR.MRUNIVERSAL.Configuration.Structures.RelayInd;
 using SYREDOR.MRUNIVERSAL.Configuration.Structures.Vls;
 using Unicon.Common.Connection;
 using SYREDOR.Devices;
+using SYREDOR.Devices.MemoryEntityClasses.FileOperations;
 
 namespace SYREDOR.MRUNIVERSAL.Configuration
 {
@@ -34,7 +35,7 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
             {
                 // The device driver reports success only by this exact message text, so any other
                 // text, including an empty one, goes to the failure branch.
-                case "Операция успешно выполнена":
+                case FileDriver.OPERATION_OK:
                     UpdateStatus("Запись подписей осциллографа успешно завершена", true);
                     UpdateStatus("Обновление данных", true);
                     List<string> oscList;
@@ -537,7 +538,7 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
         {
             try
             {
-                if (readBytes != null && readBytes.Length != 0 && mes == "Операция успешно выполнена")
+                if (readBytes != null && readBytes.Length != 0 && mes == FileDriver.OPERATION_OK)
                 {
                     using (StreamReader reader = new StreamReader(new MemoryStream(readBytes), Encoding.GetEncoding("windows-1251")))
                     using (XmlTextReader xmlReader = new XmlTextReader(reader))
@@ -588,7 +589,7 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
         {
             try
             {
-                if (readBytes != null && readBytes.Length != 0 && mes == "Операция успешно выполнена")
+                if (readBytes != null && readBytes.Length != 0 && mes == FileDriver.OPERATION_OK)
                 {
                     using (StreamReader streamReader = new StreamReader(new MemoryStream(readBytes), Encoding.GetEncoding("windows-1251")))
                     using (XmlTextReader reader = new XmlTextReader(streamReader))

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml;
+using SYREDOR.Devices.MemoryEntityClasses.FileOperations;
 using SYREDOR.Forms.BinFileGraphics;
 using SYREDOR.Interfaces;
 using SYREDOR.MBServer;
@@ -385,7 +386,7 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor
             // a write error.
             switch (mes)
             {
-                case "Операция успешно выполнена":
+                case FileDriver.OPERATION_OK:
                     WriteToArch();
                     break;
                 default:
@@ -406,13 +407,13 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor
                 switch (mes)
                 {
                     // сохраняем текущую схему и открываем временный файл для записи схемы в устройство
-                    case "Операция успешно выполнена":
+                    case FileDriver.OPERATION_OK:
                         if (!CreateTempFileForArch()) return;
                         WriteFileArchToDevice();
                         return;
                     // A missing archive means there is nothing to delete, so the write goes ahead
                     // just as after a successful delete.
-                    case "Файл не найден":
+                    case FileDriver.FILE_NOT_FOUND:
                         if (CreateTempFileForArch())
                         {
                             WriteFileArchToDevice();
@@ -738,7 +739,7 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor
                 switch (mes)
                 {
                     // открываем временный схему и записываем ее в undo, удаляем временный файл
-                    case "Операция успешно выполнена":
+                    case FileDriver.OPERATION_OK:
                         BinFileStruct binFileStruct = BinFileOperations.BytesToStruct(readBytes);
                         CreateDiagramms(binFileStruct);
                         break;
