@@ -18,7 +18,7 @@ using Xunit;
 namespace SYREDOR.Tests;
 
 /// <summary>
-/// The graphic scheme editor (J12), UserCommandsGE (J13; MenuResult has no behaviour of its own)
+/// The graphic scheme editor and UserCommandsGE (MenuResult has no behaviour of its own)
 /// </summary>
 [Collection("Program")]
 public class EditorTests
@@ -33,7 +33,7 @@ public class EditorTests
     }
 
     [Fact]
-    public void J12_WriteStoresArchiveInputsBitAndReadsBack()
+    public void WriteStoresArchiveInputsBitAndReadsBack()
     {
         Strings.InitDeviceInfo(new DeviceInfo()); // no form has filled the lists: the editor fills them
         using (var probe = this.Probe())
@@ -66,7 +66,7 @@ public class EditorTests
     }
 
     [Fact]
-    public void J12_BinFileGivesOneDiagramPerEntry()
+    public void BinFileGivesOneDiagramPerEntry()
     {
         File.WriteAllBytes(this.Stored("Graphics.bin"), new byte[] { 2, 0, 3, 0, 1 }.Concat(new byte[29]).ToArray());
         this.With(form =>
@@ -82,7 +82,7 @@ public class EditorTests
     [InlineData(1, "Файл фархива")]
     [InlineData(66, "Дискретных")]
     [InlineData(25, "Аналоговых")]
-    public void J12_RefusesMissingOrBusyArchiveAndTooManyInputs(int inputs, string message)
+    public void RefusesMissingOrBusyArchiveAndTooManyInputs(int inputs, string message)
     {
         File.Delete(this.Stored("GraphicsArch.bin"));
         this.With(form =>
@@ -109,7 +109,7 @@ public class EditorTests
     [Theory]
     [InlineData(true, "Ошибка при записи файла в устройство!")]
     [InlineData(false, "Ошибка при формировании архива графического ИЧМ!")]
-    public void J12_ArchiveNotStoredOrNotSavedIsReported(bool stored, string message)
+    public void ArchiveNotStoredOrNotSavedIsReported(bool stored, string message)
     {
         string folder = stored ? this.Stored("GraphicsArch.bin") : Path.Combine(Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory), "graphicsArchTemp.nspj");
         File.Delete(folder);

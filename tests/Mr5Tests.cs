@@ -19,7 +19,7 @@ using Xunit;
 namespace SYREDOR.Tests
 {
     /// <summary>
-    /// The MR5 plug-in: connect, file exchange, measuring group, alarm journal (J4 for MR5, J7-J9)
+    /// The MR5 plug-in: connect, file exchange, measuring group, alarm journal
     /// </summary>
     [Collection("Program")]
     public class Mr5Tests
@@ -33,7 +33,7 @@ namespace SYREDOR.Tests
         }
 
         [Fact]
-        public void J4_KrzaReplyGivesKrzaNodeWithItsForms()
+        public void KrzaReplyGivesKrzaNodeWithItsForms()
         {
             Ui.Post(MenuManager.MrClick);
             var form = Ui.WaitForm<DeviceConnectionForm>();
@@ -55,7 +55,7 @@ namespace SYREDOR.Tests
         }
 
         [Fact]
-        public void J7_FileSharingWritesReadsBackDeletesAndReportsMissingFile()
+        public void FileSharingWritesReadsBackDeletesAndReportsMissingFile()
         {
             string local = Path.Combine(this._standIns.Files, "..", "local.bin");
             string copy = local + ".copy";
@@ -111,7 +111,7 @@ namespace SYREDOR.Tests
         [Theory]
         [InlineData("50.06", 2, "Группа 3")]
         [InlineData("50.00", 1, "Резервная")]
-        public void J8_MeasuringFormShowsGroupThenNotDeterminedWhenDeviceStops(string version, ushort group, string text)
+        public void MeasuringFormShowsGroupThenNotDeterminedWhenDeviceStops(string version, ushort group, string text)
         {
             K_RZA device = this.Connect();
             device.DeviceVersion = version;
@@ -135,7 +135,7 @@ namespace SYREDOR.Tests
         }
 
         [Fact]
-        public void J9_AlarmJournalReadFromDeviceAndDecoded()
+        public void AlarmJournalReadFromDeviceAndDecoded()
         {
             K_RZA device = this.Connect();
             ConfigParamsV50.CurrentVersion = 50.06;

@@ -13,7 +13,7 @@ using Xunit;
 namespace SYREDOR.Tests
 {
     /// <summary>
-    /// The rules the jobs rest on: the device's replies, type choice, plants, Modbus, conversions.
+    /// The rules the screens rest on: the device's replies, type choice, plants, Modbus, conversions.
     /// </summary>
     [Collection("Program")]
     public class RuleTests

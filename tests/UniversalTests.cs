@@ -19,8 +19,8 @@ using Xunit;
 namespace SYREDOR.Tests
 {
     /// <summary>
-    /// The MR-Universal plug-in: the configuration form of an MR761 3.16 (J10a-J10g), file exchange
-    /// (J11) and the rules beneath them
+    /// The MR-Universal plug-in: the configuration form of an MR761 3.16, file exchange
+    /// and the rules beneath them
     /// </summary>
     [Collection("Program")]
     public class UniversalTests
@@ -36,7 +36,7 @@ namespace SYREDOR.Tests
         }
 
         [Fact]
-        public void J10a_FormReadsConfigurationAndShowsIt()
+        public void FormReadsConfigurationAndShowsIt()
         {
             this.Prepare();
             With(this.OpenRead(), (form, path) =>
@@ -46,7 +46,7 @@ namespace SYREDOR.Tests
         }
 
         [Fact]
-        public void J10b_WriteAsksNamingIpThenWritesConfigurationRelaysAndBit()
+        public void WriteAsksNamingIpThenWritesConfigurationRelaysAndBit()
         {
             this.Prepare();
             With(this.OpenRead(), (form, path) =>
@@ -69,7 +69,7 @@ namespace SYREDOR.Tests
         [Theory]
         [InlineData(false, "300", "Обнаружены неккоректные уставки. Конфигурация не может быть записана.")]
         [InlineData(true, "77", "Запись конфигурации заблокирована!")]
-        public void J10b_WriteRefusesBadValueAndLockedConfiguration(bool locked, string ip, string message)
+        public void WriteRefusesBadValueAndLockedConfiguration(bool locked, string ip, string message)
         {
             this.Prepare();
             With(Open(this.Connected(), true), (form, path) =>
@@ -85,7 +85,7 @@ namespace SYREDOR.Tests
         }
 
         [Fact]
-        public void J10c_SavedFileLoadsBackAndAnotherDevicesFileIsRefused()
+        public void SavedFileLoadsBackAndAnotherDevicesFileIsRefused()
         {
             With(Open(Offline("MR761", "3.16"), true), (form, path) =>
             {
@@ -108,7 +108,7 @@ namespace SYREDOR.Tests
         [Theory]
         [InlineData(0, "601 602 603 604 605 606")]
         [InlineData(3, "603")]
-        public void J10d_HtmlHoldsAllGroupsOrTheChosenOne(int group, string values)
+        public void HtmlHoldsAllGroupsOrTheChosenOne(int group, string values)
         {
             With(Open(Offline("MR761", "3.16"), true), (form, path) =>
             {
@@ -138,7 +138,7 @@ namespace SYREDOR.Tests
         }
 
         [Fact]
-        public void J10e_GroupsKeepValuesCopyResetAndClear()
+        public void GroupsKeepValuesCopyResetAndClear()
         {
             With(Open(Offline("MR761", "3.16"), true), (form, path) =>
             {
@@ -163,7 +163,7 @@ namespace SYREDOR.Tests
         }
 
         [Fact]
-        public void J10f_ResistancesShownPrimaryAndBackToSecondary()
+        public void ResistancesShownPrimaryAndBackToSecondary()
         {
             With(Open(Offline("MR761", "3.16"), false), (form, path) =>
             {
@@ -191,7 +191,7 @@ namespace SYREDOR.Tests
         /// a query to a number no device answers)
         /// </summary>
         [Fact]
-        public void J10f_WriteInPrimaryKeepsButtonsTakenUntilItEnds()
+        public void WriteInPrimaryKeepsButtonsTakenUntilItEnds()
         {
             this.Prepare();
             With(this.OpenRead(), (form, path) =>
@@ -208,7 +208,7 @@ namespace SYREDOR.Tests
         }
 
         [Fact]
-        public void J10g_GooseVlsLsAndFButtonsWrittenAndReadBack()
+        public void GooseVlsLsAndFButtonsWrittenAndReadBack()
         {
             this.Prepare();
             With(this.OpenRead(), (form, path) =>
@@ -231,7 +231,7 @@ namespace SYREDOR.Tests
         }
 
         [Fact]
-        public void J11_FileSharingWritesFileAndReadsItBack()
+        public void FileSharingWritesFileAndReadsItBack()
         {
             byte[] data = Pattern(500);
             var device = new K_RZA_Universal { DeviceNumber = 1, MB = StandIns.Connect(this._standIns.KrzaTcp, ModbusType.TCP), IsConnect = true };

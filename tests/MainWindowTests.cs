@@ -16,23 +16,24 @@ using Xunit;
 namespace SYREDOR.Tests
 {
     /// <summary>
-    /// The jobs J1-J6 run through the main window and the program's managers, against the stand-in.
+    /// Start, adding and connecting devices and the device menu, run through the main window and
+    /// the program's managers against the stand-in.
     /// </summary>
     [Collection("Program")]
-    public class JobTests
+    public class MainWindowTests
     {
         private const string MR761_TCP = "№1 Контроль РЗА771 (KRZA761 ver.3.16 (TCP))";
 
         private readonly StandIns _standIns;
 
-        public JobTests(StandIns standIns)
+        public MainWindowTests(StandIns standIns)
         {
             this._standIns = standIns;
             Ui.ResetTree();
         }
 
         [Fact]
-        public void J1_MainWindowHasTreeDeviceMenuAndLoadedTypes()
+        public void MainWindowHasTreeDeviceMenuAndLoadedTypes()
         {
             Assert.Equal(new[] { "Проект" }, Ui.Run(() => TreeManager.Tree.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray()));
             Assert.Contains(typeof(UniversalDevice), DllLoader.DeviceTypes);
@@ -51,7 +52,7 @@ namespace SYREDOR.Tests
         }
 
         [Fact]
-        public void J2_DeviceMenuAddsDeviceWithChosenVersionAndForms()
+        public void DeviceMenuAddsDeviceWithChosenVersionAndForms()
         {
             {
                 ToolStripItem item = Ui.Run(() =>
@@ -78,7 +79,7 @@ namespace SYREDOR.Tests
         }
 
         [Fact]
-        public void J3_UniversalButtonAddsUniversalDevice()
+        public void UniversalButtonAddsUniversalDevice()
         {
             Ui.Run(() => Ui.Field<ToolStripButton>(Ui.Window, "_universalDeviceButton").PerformClick());
 
@@ -94,7 +95,7 @@ namespace SYREDOR.Tests
         [InlineData(true, ModbusType.TCP, "Подключенное устройство №1 ", MR761_TCP)]
         [InlineData(true, ModbusType.TCP_EN, "Подключенное устройство №1 ", MR761_TCP)]
         [InlineData(false, ModbusType.TCP, "Тип устройства не определен.", null)]
-        public void J4_ConnectReadsVersionAndChoosesType(bool plugin, ModbusType link, string message, string caption)
+        public void ConnectReadsVersionAndChoosesType(bool plugin, ModbusType link, string message, string caption)
         {
             if (!plugin) DllLoader.DeviceTypes.Remove(typeof(K_RZA_Universal));
             try
@@ -179,7 +180,7 @@ namespace SYREDOR.Tests
         }
 
         [Fact]
-        public void J5_DeviceMenuConnectsCaptionsLogsAndDeletes()
+        public void DeviceMenuConnectsCaptionsLogsAndDeletes()
         {
             Ui.Run(() => Ui.Field<ToolStripButton>(Ui.Window, "_universalDeviceButton").PerformClick());
             TreeNode node = Ui.Run(() => Ui.Find(n => n.Tag is UniversalDevice));
@@ -222,7 +223,7 @@ namespace SYREDOR.Tests
         }
 
         [Fact]
-        public void J6_FormOpensForItsDeviceAndClosesWithPortOrNode()
+        public void FormOpensForItsDeviceAndClosesWithPortOrNode()
         {
             {
                 var device = new K_RZA_Universal { Info = { Name = "MR761", Version = "3.16" } };
