@@ -105,10 +105,10 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
         {
             get
             {
-                return (StructBase)this._currentSetpointsStruct771Vers121 ?? (StructBase)this._currentSetpointsStruct771Vers120 ??
-                       (StructBase)this._currentSetpointsStruct771 ?? (StructBase)this._currentSetpointsStructObrBigVers315 ??
-                       (StructBase)this._currentSetpointsStructOBRVers315 ?? (StructBase)this._currentSetpointsStructObrBig ??
-                       (StructBase)this._currentSetpointsStructOBR ?? (StructBase)this._currentSetpointsStructVers316 ??
+                return this._currentSetpointsStruct771Vers121 ?? this._currentSetpointsStruct771Vers120 ??
+                       this._currentSetpointsStruct771 ?? this._currentSetpointsStructObrBigVers315 ??
+                       this._currentSetpointsStructOBRVers315 ?? this._currentSetpointsStructObrBig ??
+                       this._currentSetpointsStructOBR ?? this._currentSetpointsStructVers316 ??
                        (StructBase)this._currentSetpointsStructVers315 ?? this._currentSetpointsStruct;
             }
             set
@@ -133,10 +133,10 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
         /// Прочитанная из устройства конфигурация того же исполнения
         /// </summary>
         private StructBase ReadSetpoints =>
-            (StructBase)this._configuration771Vers121?.Value ?? (StructBase)this._configuration771Vers120?.Value ??
-            (StructBase)this._configuration771?.Value ?? (StructBase)this._configurationObrBigVers315?.Value ??
-            (StructBase)this._configurationOBRVers315?.Value ?? (StructBase)this._configurationObrBig?.Value ??
-            (StructBase)this._configurationOBR?.Value ?? (StructBase)this._configurationVers316?.Value ??
+            this._configuration771Vers121?.Value ?? this._configuration771Vers120?.Value ??
+            this._configuration771?.Value ?? this._configurationObrBigVers315?.Value ??
+            this._configurationOBRVers315?.Value ?? this._configurationObrBig?.Value ??
+            this._configurationOBR?.Value ?? this._configurationVers316?.Value ??
             (StructBase)this._configurationVers315?.Value ?? this._configuration.Value;
 
         #region [Элементы формы]
@@ -505,8 +505,8 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
         /// </summary>
         private void _copySetpointsButton_Click(object sender, EventArgs e)
         {
-            object validator = (object)this._setpointsValidator771Vers121 ?? (object)this._setpointsValidator771 ?? (object)this._setpointsValidatorObrBig ??
-                               (object)this._setpointsValidatorOBR ?? (object)this._setpointsValidatorVers316 ?? this._setpointsValidator;
+            object validator = this._setpointsValidator771Vers121 ?? this._setpointsValidator771 ?? this._setpointsValidatorObrBig ??
+                               this._setpointsValidatorOBR ?? (object)this._setpointsValidatorVers316 ?? this._setpointsValidator;
             int from = this._groupSetpointSelector.SelectedIndex;
             int target = this._copySetpoinsGroupComboBox.SelectedIndex;
             foreach (int to in Enumerable.Range(0, Strings.GroupsNames.Count).Where(i => i != from && (target == Strings.GroupsNames.Count || i == target)))

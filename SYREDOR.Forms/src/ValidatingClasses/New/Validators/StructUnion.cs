@@ -77,9 +77,6 @@ namespace SYREDOR.Forms.ValidatingClasses.New.Validators
             }
         }
 
-        /// <summary>
-        /// Новая структура (как Get)
-        /// </summary>
         private StructBase GetPart(T value, int part)
         {
             object field = this._fields[part].Field.GetValue(value);
@@ -98,6 +95,9 @@ namespace SYREDOR.Forms.ValidatingClasses.New.Validators
             }
         }
 
+        /// <summary>
+        /// Новая структура (как Get)
+        /// </summary>
         public StructBase GetStruct()
         {
             return this.Get();

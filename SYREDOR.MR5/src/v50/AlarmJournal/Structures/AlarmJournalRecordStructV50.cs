@@ -114,7 +114,7 @@ namespace SYREDOR.MR5.v50.AlarmJournal.Structures
                 case 1:
                 case 2:
                     return SYREDOR.Forms.MeasuringClasses.ValuesConverterCommon.Analog.GetI(this._value,
-                        (double) (measure.TTNP*5));
+                        measure.TTNP*5);
                 case 3:
                 case 4:
                 case 5:
@@ -122,7 +122,7 @@ namespace SYREDOR.MR5.v50.AlarmJournal.Structures
                 case 7:
                 case 8:
                     return SYREDOR.Forms.MeasuringClasses.ValuesConverterCommon.Analog.GetI(this._value,
-                        (double) (measure.TT*40));
+                        measure.TT*40);
                 case 27:
                     return string.Empty;
                 default:
